@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using Common;
+
+namespace OnlineImza.Core.Dtos
+{
+    public class SignLocalFilesInput: IInputDto
+    {
+        public List<FileDetails> Files { get; set; }
+        public string AuthCertificateSerialNumber { get; set; }
+
+        /// <summary>
+        /// Returns code 2, matching ErrorCodes.InvalidInputArguments, on the first failing check,
+        /// so only one problem is reported per call.
+        /// </summary>
+        internal static ValidationResult Validate(SignLocalFilesInput input)
+        {
+            if(input==null)
+                return ValidationResult.CreateErrorResult(2,"input is null");
+            if(input.Files==null)
+                return ValidationResult.CreateErrorResult(2,"files is null");
+            // Only an empty list is rejected here; no upper bound is checked despite the message.
+            if(input.Files.Count == 0)
+                return ValidationResult.CreateErrorResult(2,"files count must be greater than 0 and less than 3");
+            for (int i = 0; i < input.Files.Count; i++)
+            {
+                if(string.IsNullOrEmpty(input.Files[i].FileName))
+                     return ValidationResult.CreateErrorResult(2, "FileName is null");
+                // An empty RawData array passes; only null is rejected.
+                if(input.Files[i].RawData==null)
+                    return ValidationResult.CreateErrorResult(2, "RawData is null");
+
+            }
+            return ValidationResult.CreateSuccessResult();
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using System.Resources;
+using Application = System.Windows.Forms.Application;
+using FormStartupPosition = System.Windows.Forms.FormStartupPosition;
+
+namespace DorreTor.eDoc
+{
+    /// <summary>
+    /// Has no members, so creating one does nothing.
+    /// </summary>
+    public class LocalizationResx
+    {
+        public LocalizationResx()
+        {
+        }
+    }
+}
