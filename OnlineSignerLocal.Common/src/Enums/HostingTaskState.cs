@@ -1,0 +1,8 @@
+namespace OnlineSignerLocal.Common.Enums
+{
+    public enum HostingTaskState
+    {
+        Stopped,
+        Running
+    }
+}

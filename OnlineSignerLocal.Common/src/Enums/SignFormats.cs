@@ -1,0 +1,7 @@
+namespace OnlineSignerLocal.Common.Enums
+{
+    public enum SignFormats
+    {
+        Edoc
+    }
+}

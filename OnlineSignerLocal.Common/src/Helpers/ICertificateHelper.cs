@@ -1,0 +1,7 @@
+namespace OnlineSignerLocal.Common.Helpers
+{
+    public interface ICertificateHelper
+    {
+        CertificatesDto ReadCertificatesBySignCertificate(string signSerial);
+    }
+}

@@ -1,0 +1,7 @@
+namespace OnlineSignerLocal.Common.Helpers
+{
+    public interface IConfigHelper
+    {
+        string GetAppSetting(string section, string key);
+    }
+}

@@ -1,0 +1,9 @@
+namespace OnlineSignerLocal.Common.Helpers
+{
+    public enum LogLevel
+    {
+        System,
+        Info,
+        Message
+    }
+}
