@@ -62,8 +62,8 @@ namespace EdocVerificationService.Utils
         private FileDetails ReadFromPath(string path)
         {
             FileDetails file = new FileDetails();
-            // The file name is taken as the text after the last backslash.
-            string[] paths = path.Split(SEPARATOR);
+            // The file name is taken as the text after the last backslash or directory separator.
+            string[] paths = path.Split(SEPARATOR, Path.DirectorySeparatorChar);
             file.RawData = File.ReadAllBytes(path);
             file.FileName = paths[paths.Length - 1];
 

@@ -1,5 +1,5 @@
 using System;
-using OnlineImza.Core.Common;
+using Common;
 
 namespace OnlineImza.Core.Dtos
 {

@@ -1,0 +1,9 @@
+namespace Common
+{
+    /// <summary>
+    /// Marks the input DTOs.
+    /// </summary>
+    public interface IInputDto
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using OnlineImza.Core.Exceptions;
+
+namespace OnlineImza.Core
+{
+    public static class ErrorCode
+    {
+        public const int InvalidDataRef = (int)ErrorCodes.InvalidInputArguments;
+    }
+}

@@ -1,0 +1,8 @@
+namespace OnlineImza.Core
+{
+    public class FileDetails
+    {
+        public string FileName { get; set; }
+        public byte[] RawData { get; set; }
+    }
+}

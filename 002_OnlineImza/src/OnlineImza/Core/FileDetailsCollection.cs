@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace OnlineImza.Core
+{
+    public class FileDetailsCollection : List<FileDetails>
+    {
+    }
+}
