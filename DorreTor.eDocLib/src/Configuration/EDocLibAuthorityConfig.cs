@@ -1,0 +1,18 @@
+namespace DorreTor.eDocLib.Configuration
+{
+    /// <summary>
+    /// A certificate authority (by subject DN) and the time-stamp authority for its certificates.
+    /// </summary>
+    public class EDocLibAuthorityConfig
+    {
+        public EDocLibAuthorityConfig(string authoritySubjectDn, string tsaUrl)
+        {
+            AuthoritySubjectDn = authoritySubjectDn;
+            TsaUrl = tsaUrl;
+        }
+
+        public string AuthoritySubjectDn { get; }
+
+        public string TsaUrl { get; }
+    }
+}
