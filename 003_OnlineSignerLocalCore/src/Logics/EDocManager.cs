@@ -58,7 +58,7 @@ namespace OnlineSignerLocal.Core.Logics
             {
                 SigningCertificate = signCertificate,
                 TsaCertificate = authCertificate,
-                Level = timeStampUrl == null ? SignatureLevel.BES : SignatureLevel.T
+                Level = timeStampUrl == null ? SignatureLevel.Basic : SignatureLevel.Timestamped
             };
 
             var sigProps = new SignatureProperties(new SignatureType());
@@ -66,7 +66,7 @@ namespace OnlineSignerLocal.Core.Logics
             ActionResult result = _edoc.Sign(sigOptions, sigProps, timeStampUrl);
 
             // Warnings still count as success; any other status throws with the result text.
-            if (result.Status == ActionStatus.Success || result.Status == ActionStatus.SuccessWithWarnings)
+            if (result.Status == ActionStatus.Success || result.Status == ActionStatus.Warning)
             {
                 return new SignFilesDto()
                 {

@@ -71,12 +71,12 @@ namespace OnlineSignerLocal.Host.Configurations
 
         private void ConfigureCors()
         {
-            EnableCors(new EnableCorsAttribute("*", "*", "*"));
+            this.EnableCors(new EnableCorsAttribute("*", "*", "*"));
         }
 
         private void ConfigureRoutes()
         {
-            MapHttpAttributeRoutes();
+            this.MapHttpAttributeRoutes();
         }
 
         private void ConfigureFormatters()

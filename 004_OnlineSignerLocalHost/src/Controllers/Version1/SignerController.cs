@@ -45,7 +45,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
                 // Only the serial number and files are copied, with no timestamp service name,
                 // which is what makes this the base signature rather than the full one.
                 var edocInput = new EdocSignInput { SignCertificateSerialNumber = input.SignCertificateSerialNumber, Files = input.Files };
-                SignOutput edocOutput = EdocSignerService.Instance.Sign(edocInput);
+                LogicResult<SignOutput> edocOutput = EdocSignerService.Instance.Sign(edocInput);
                 return Result(edocOutput);
             }
             else
@@ -78,7 +78,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
                 // Passing the timestamp service name is the only difference from the base signing
                 // path; the same Sign call is used for both.
                 var edocInput = new EdocSignInput { SignCertificateSerialNumber = input.SignCertificateSerialNumber, Files = input.Files, TsaClientName = input.TsaClientName };
-                SignOutput edocOutput = EdocSignerService.Instance.Sign(edocInput);
+                LogicResult<SignOutput> edocOutput = EdocSignerService.Instance.Sign(edocInput);
                 return Result(edocOutput);
             }
             else
@@ -109,7 +109,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
                 // Only the raw package bytes are forwarded; no certificate is needed to verify an
                 // existing signature.
                 var edocInput = new EdocVerifyInput { RawData = input.RawData };
-                EdocVerifyOutput edocOutput = EdocSignerService.Instance.Verify(edocInput);
+                LogicResult<EdocVerifyOutput> edocOutput = EdocSignerService.Instance.Verify(edocInput);
                 return Result(edocOutput);
             }
             else
@@ -140,7 +140,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
                 // Extracting the inner files uses the same raw package input shape as
                 // verification.
                 var edocInput = new EdocFilesInput { RawData = input.RawData };
-                FilesOutput edocOutput = EdocSignerService.Instance.GetFiles(edocInput);
+                LogicResult<FilesOutput> edocOutput = EdocSignerService.Instance.GetFiles(edocInput);
                 return Result(edocOutput);
             }
             else
@@ -170,7 +170,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
             // on unchecked.
             var input = new SignFormatsInput { SerialNumber = serialNumber };
 
-            SignFormatsOutput output = _signerService.GetSupportedFormats(input);
+            LogicResult<SignFormatsOutput> output = _signerService.GetSupportedFormats(input);
 
             return Result(output);
         }
@@ -185,7 +185,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
         {
             // Reads whatever the local certificate store holds on this machine at call time, so
             // results can differ between users and calls.
-            ReadCertificatesFromStoreOutput output = _signerService.ReadCertificatesFromStore();
+            LogicResult<ReadCertificatesFromStoreOutput> output = _signerService.ReadCertificatesFromStore();
 
             return Result(output);
         }
@@ -198,7 +198,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
         [HttpGet]
         public IHttpActionResult SignFormats()
         {
-            SignFormatsOutput output = _signerService.SignFormats();
+            LogicResult<SignFormatsOutput> output = _signerService.SignFormats();
 
             return Result(output);
         }
@@ -213,7 +213,7 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
         {
             // Lists the timestamp service names a caller may pass when requesting a full
             // signature.
-            TsaClientsOutput output = _signerService.TsaClients();
+            LogicResult<TsaClientsOutput> output = _signerService.TsaClients();
 
             return Result(output);
         }
