@@ -27,6 +27,7 @@ namespace TestPki
         public const string OcspUrl = "http://127.0.0.1:8090/ocsp";
         public static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".testpki");
         private const string Password = "testpki";
+        private static readonly string IdentityFolder = Path.Combine(Folder, "identity");
         private static readonly string[] Names = { "root", "signing", "authentication", "tsa" };
         private static readonly SecureRandom Random = new SecureRandom();
         private static readonly object Sync = new object();
@@ -36,7 +37,11 @@ namespace TestPki
         {
             lock (Sync)
             {
-                var c = Names.All(n => File.Exists(PfxPath(n))) ? Names.Select(n => Load(File.ReadAllBytes(PfxPath(n)))).ToArray() : Create();
+                if (!Directory.Exists(IdentityFolder))
+                {
+                    Create();
+                }
+                var c = Names.Select(n => Load(File.ReadAllBytes(Path.Combine(IdentityFolder, n + ".pfx")))).ToArray();
                 var id = new TestIdentity { Root = c[0], Signing = c[1], Authentication = c[2], Tsa = c[3] };
                 Install(id);
                 return id;
@@ -54,9 +59,10 @@ namespace TestPki
             return DotNetUtilities.GetKeyPair(cert.PrivateKey).Private;
         }
 
-        private static X509Certificate2[] Create()
+        private static void Create()
         {
-            Directory.CreateDirectory(Folder);
+            var folder = Path.Combine(Folder, "new-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
             var rootPfx = CreatePfx(RootSubject, null, X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, new string[0], NewSerial());
             var root = Load(rootPfx);
             // EDocManager's neighbours: 16 digits kept, digit 16 is 0, an 11-digit counter; signing = authentication + 1.
@@ -71,9 +77,17 @@ namespace TestPki
             };
             for (var i = 0; i < Names.Length; i++)
             {
-                File.WriteAllBytes(PfxPath(Names[i]), pfx[i]);
+                File.WriteAllBytes(Path.Combine(folder, Names[i] + ".pfx"), pfx[i]);
             }
-            return pfx.Select(Load).ToArray();
+            // The move is atomic: when another process was first, its identity is the one.
+            try
+            {
+                Directory.Move(folder, IdentityFolder);
+            }
+            catch (IOException)
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         private static byte[] CreatePfx(string subject, X509Certificate2 issuer, X509KeyUsageFlags usage, string[] extendedKeyUsages, string serial)
@@ -128,7 +142,7 @@ namespace TestPki
             {
                 Add(name, id.Signing, id.Authentication);
             }
-            Add("Root", id.Root);
+            Add(StoreName.Root.ToString(), id.Root);
         }
 
         private static void Add(string storeName, params X509Certificate2[] certs)
@@ -136,6 +150,14 @@ namespace TestPki
             using (var store = new X509Store(storeName, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
+                // Certificates of an earlier identity would be picked up with no OCSP answer for them.
+                foreach (var old in store.Certificates.Find(X509FindType.FindByIssuerDistinguishedName, RootSubject, false))
+                {
+                    if (!certs.Any(c => c.Thumbprint == old.Thumbprint))
+                    {
+                        store.Remove(old);
+                    }
+                }
                 foreach (var cert in certs)
                 {
                     store.Add(cert);
@@ -160,11 +182,6 @@ namespace TestPki
             // Windows keeps a stored certificate's key only with PersistKeySet; Mono would file it under a random name.
             var persist = Type.GetType("Mono.Runtime") == null ? X509KeyStorageFlags.PersistKeySet : 0;
             return new X509Certificate2(pfx, Password, X509KeyStorageFlags.Exportable | persist);
-        }
-
-        private static string PfxPath(string name)
-        {
-            return Path.Combine(Folder, name + ".pfx");
         }
 
         private static string NewSerial()
