@@ -116,13 +116,14 @@ namespace DorreTor.eDocLib
                     {
                         token = TimeStampClient.Request(url, value, options.TsaCertificate, EdocLibConfig.Instance.Timeout);
                     }
-                    catch (ThreadAbortException)
-                    {
-                        Thread.ResetAbort();
-                        return ActionResult.Failed(EDocMessages.USER_ABORTED_TSA);
-                    }
                     catch (Exception ex)
                     {
+                        // An abort may arrive wrapped by the web request; it stays requested.
+                        if ((Thread.CurrentThread.ThreadState & ThreadState.AbortRequested) != 0)
+                        {
+                            Thread.ResetAbort();
+                            return ActionResult.Failed(EDocMessages.USER_ABORTED_TSA);
+                        }
                         return ActionResult.Failed(EDocMessages.TSAError, url, ex.Message);
                     }
                     return ActionResult.Ok();

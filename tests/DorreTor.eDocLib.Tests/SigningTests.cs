@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using OnlineSignerLocal.Core.Logics;
 using OnlineSignerLocal.Model.DTOs;
 using TestPki;
@@ -87,7 +88,7 @@ namespace DorreTor.eDocLib.Tests
 
             EdocVerificationMappedDto report = new EdocManager().VerifyAll(bytes);
 
-            Assert.Equal("Success", report.AllStatus);
+            Assert.True(report.AllStatus == "Success", string.Join("; ", report.ActionBase[0].Action.Select(a => a.Id + " " + a.Result.Status + " " + a.Result.Message)));
             ActionBaseMappedDto signature = Assert.Single(report.ActionBase);
             Assert.Equal("Success", signature.Result.Status);
             Assert.Equal(6, signature.Action.Count);
@@ -161,23 +162,34 @@ namespace DorreTor.eDocLib.Tests
             Assert.Equal(EDocMessages.CertificateRevoked, failed.Result.Message);
         }
 
-        [Fact]
-        public void SilentTsa_GivesFailedResultWithinTheTimeout()
+        [Theory]
+        [InlineData(false, EDocMessages.TSAError)]
+        [InlineData(true, EDocMessages.USER_ABORTED_TSA)]
+        public void SilentTsa_TimedOutOrAborted_GivesFailedResult(bool abort, EDocMessages message)
         {
             TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
-            EdocLibConfig.Instance.Timeout = TimeSpan.FromSeconds(2);
+            EdocLibConfig.Instance.Timeout = TimeSpan.FromSeconds(abort ? 30 : 2);
             try
             {
                 EDoc doc = new EDoc(new OpenXMLFileProvider());
                 doc.AddFile(new byte[] { 1 }, "a.txt");
-                DateTime start = DateTime.UtcNow;
-                ActionResult result = doc.Sign(new SignatureOptions { SigningCertificate = m_Pki.Id.Signing, Level = SignatureLevel.Timestamped },
-                    null, "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/tsa");
+                ActionResult result = null;
+                Exception error = null;
+                Thread signing = new Thread(() => { try { result = doc.Sign(new SignatureOptions { SigningCertificate = m_Pki.Id.Signing, Level = SignatureLevel.Timestamped },
+                    null, "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/tsa"); } catch (Exception ex) { error = ex; } });
+                if (abort)
+                    doc.CheckStarted += (s, e) =>
+                    {
+                        if (e.Step.Action == EDocActions.TimeStampRequest)
+                            new Thread(() => { Thread.Sleep(500); signing.Abort(); }).Start();
+                    };
+                signing.Start();
 
+                Assert.True(signing.Join(TimeSpan.FromSeconds(20)));
+                Assert.Null(error);
                 Assert.Equal(ActionStatus.Fail, result.Status);
-                Assert.Equal(EDocMessages.TSAError, result.Message);
-                Assert.True(DateTime.UtcNow - start < TimeSpan.FromSeconds(20));
+                Assert.Equal(message, result.Message);
                 Assert.False(doc.Signed);
             }
             finally
