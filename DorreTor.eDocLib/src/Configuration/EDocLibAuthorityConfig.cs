@@ -11,8 +11,8 @@ namespace DorreTor.eDocLib.Configuration
             TsaUrl = tsaUrl;
         }
 
-        public string AuthoritySubjectDn { get; }
+        internal string AuthoritySubjectDn { get; }
 
-        public string TsaUrl { get; }
+        internal string TsaUrl { get; }
     }
 }
