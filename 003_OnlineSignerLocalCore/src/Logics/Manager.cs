@@ -55,9 +55,9 @@ namespace OnlineSignerLocal.Core.Logics
 
             issuers.ForEach(item =>
             {
-                // Only certificates carrying the sign policy and issued by a listed issuer are
-                // collected.
-                colSignCertificates.AddRange(store.Certificates.Find(X509FindType.FindByApplicationPolicy, clientSignPolicyOid, false).Find(X509FindType.FindByIssuerName, item, false));
+                // Certificates issued by a listed issuer are collected; IsSignCertificate below checks
+                // the sign policy (Mono's FindByApplicationPolicy matches only certificates without extensions).
+                colSignCertificates.AddRange(store.Certificates.Find(X509FindType.FindByIssuerName, item, false));
             });
 
             store.Close();
