@@ -5,6 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.X509;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Asn1;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace eSigner
 {

@@ -437,6 +437,7 @@ namespace eSigner
 
         private void SaveDocument()
         {
+            sbSave_Click(sbSave, EventArgs.Empty);
         }
         public void DisplayExtractedFiles(string fileName, string folderPath)
         {
@@ -714,7 +715,7 @@ namespace eSigner
             {
                 X509Certificate2 signCertificateInfo = null;
                 X509Certificate2 authCertificateInfo = null;
-                SignatureLevel signatureLevel = SignatureLevel.Simple;
+                SignatureLevel signatureLevel = SignatureLevel.Timestamped;
                 LoadCertificatesBySerialNumber(Settings1.Default.signcerserial, Settings1.Default.signcerserial, out authCertificateInfo, out signCertificateInfo);
 
                 if (signCertificateInfo == null || authCertificateInfo == null)

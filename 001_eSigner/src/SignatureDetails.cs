@@ -74,9 +74,9 @@ namespace eSigner
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "Sertifikasiya mərkəzi", document.Signatures[signatureIndex].SigningCertificate.Issuer });
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "İmzalama tarixi", document.Signatures[signatureIndex].SigningTime.ToString() });
 
-            // The time stamp row is shown for every level except XES_Basic; when no time stamp is
+            // The time stamp row is shown for every level except Basic; when no time stamp is
             // present the row still appears with the "none" text and the success icon.
-            if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.XES_Basic)
+            if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
             {
                 string timeStampTime = "Vaxt möhürü yoxdur";
                 if (document.Signatures[signatureIndex].TimeStamp != null)
@@ -102,9 +102,9 @@ namespace eSigner
                         dt.Rows.Add(new Object[] { GetImageByStatus(document.Signatures[signatureIndex].VerificationReport.Details[i].Status), "Sertifikatın yoxlanılması", GetActionDetailsMessage(document.Signatures[signatureIndex].VerificationReport.Details[i]) });
                         break;
                     case EDocActions.SignatureTimeValueChecking:
-                        // The time value check row is hidden for XES_Basic signatures, matching
+                        // The time value check row is hidden for Basic signatures, matching
                         // the time stamp row above.
-                        if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.XES_Basic)
+                        if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
                         {
                             dt.Rows.Add(new Object[] { GetImageByStatus(document.Signatures[signatureIndex].VerificationReport.Details[i].Status), "Vaxt möhürü tamlığının yoxlanılması", GetActionDetailsMessage(document.Signatures[signatureIndex].VerificationReport.Details[i]) });
                         }
@@ -177,7 +177,7 @@ namespace eSigner
             {
                 img = imageList1.Images[1];
             }
-            else if (status == ActionStatus.Error)
+            else if (status == ActionStatus.Fail)
             {
                 img = imageList1.Images[1];
             }
@@ -201,7 +201,7 @@ namespace eSigner
             {
                 return "Sənədin tamlığı təsdiqini tapmamışdır";
             }
-            else if (status == ActionStatus.Error)
+            else if (status == ActionStatus.Fail)
             {
                 return "Sənədin tamlığı təsdiqini tapmamışdır";
             }
@@ -224,7 +224,7 @@ namespace eSigner
             {
                 return "İmzanın həqiqiliyi təsdiqini tapmamışdır";
             }
-            else if (status == ActionStatus.Error)
+            else if (status == ActionStatus.Fail)
             {
                 return "İmzanın həqiqiliyi təsdiqini tapmamışdır";
             }
@@ -247,7 +247,7 @@ namespace eSigner
             {
                 return "Müvəffəqiyyətsiz";
             }
-            else if (status == ActionStatus.Error)
+            else if (status == ActionStatus.Fail)
             {
                 return "Müvəffəqiyyətsiz";
             }

@@ -7,8 +7,6 @@ using Microsoft.Win32;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 
-using DorreTor.eDoc;
-using DorreTor.eDoc.Settings;
 
 namespace eSigner
 {
