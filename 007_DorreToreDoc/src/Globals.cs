@@ -18,13 +18,13 @@ internal static class Globals
         {
             // The previous document is disposed before it is replaced, so callers must not keep
             // using the old instance after assigning a new one.
+            EDocument oldDoc = m_Edoc;
             if (m_Edoc != null) m_Edoc.Dispose();
             m_Edoc = value;
             if (Progress != null)
             {
-                // Both arguments are the new value here, because m_Edoc has already been
-                // overwritten.
-                Progress.EdocChanged(value, m_Edoc);
+                // The progress window moves its handler from the old document to the new one.
+                Progress.EdocChanged(oldDoc, m_Edoc);
             }
         }
     }

@@ -900,6 +900,7 @@ namespace DorreTor.eDoc
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "eDoc Signer Technical Preview";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
+			this.Load += new System.EventHandler(this.frmMain_Load);
 			this.Move += new System.EventHandler(this.frmMain_Move);
 			this.Resize += new System.EventHandler(this.frmMain_Resize);
 			this.statusStrip.ResumeLayout(false);
@@ -1777,7 +1778,7 @@ namespace DorreTor.eDoc
 			lvwSignatures.Items.Clear();
 			foreach(SignatureSection sect in Globals.EDocument.Signatures)
 			{
-				ActionStatus stat = ActionStatus.UNPERFORMED;
+				ActionStatus stat = ActionStatus.Unknown;
 				if (sect.VerificationReport != null)
 					stat = sect.VerificationReport.Status;
 
@@ -1819,13 +1820,13 @@ namespace DorreTor.eDoc
 						t = eDocUtil.LoadTemplate(templateStream);
 					}
 
-					ToolStripButton button = new ToolStripButton(t.info.description);
+					ToolStripMenuItem button = new ToolStripMenuItem(t.info.description);
 					button.Tag = fi.FullName;
 					toolstrip_NewEDoc.DropDownItems.Add(button);
 					button.Width = (int) Util.MeasureString(this.toolBar, button.Text).Width;
 					w = Math.Max(w, button.Width);
 					
-					button = new ToolStripButton(t.info.description);
+					button = new ToolStripMenuItem(t.info.description);
 					button.Tag = fi.FullName;
 					mnuNewDocument.DropDownItems.Add(button);
 					
@@ -1848,15 +1849,15 @@ namespace DorreTor.eDoc
 
 			switch (Globals.EDocument.VerificationReport.Status)
 			{
-				case ActionStatus.FAILURE:
+				case ActionStatus.Fail:
 					statusStrip.Items[0].Image = imglstMisc.Images[0];
 					break;
-				case ActionStatus.SUCCESS:
+				case ActionStatus.Success:
 					statusStrip.Items[0].Image = imglstMisc.Images[1];
 					break;
-				case ActionStatus.UNPERFORMED:
+				case ActionStatus.Unknown:
 					break;
-				case ActionStatus.WARNING:
+				case ActionStatus.Warning:
 					statusStrip.Items[0].Image = imglstMisc.Images[2];
 					break;
 			}
@@ -2374,7 +2375,7 @@ namespace DorreTor.eDoc
 			try
 			{
 				ActionResult rep = Globals.EDocument.VerifyMetadata();
-				return rep.Status != ActionStatus.FAILURE;
+				return rep.Status != ActionStatus.Fail;
 			}
 			catch
 			{
@@ -2711,7 +2712,9 @@ namespace DorreTor.eDoc
 		private void frmMain_Load(object sender, EventArgs e)
 		{
 			lvDocProperties.AcceptEdit();
-			CreateEDOC(null);
+			// A document given on the command line is already open.
+			if (Globals.EDocument == null)
+				CreateEDOC(null);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace DorreTor.eDoc
             this.tableTimestamp = new System.Windows.Forms.TableLayoutPanel();
             this.picTimestamp = new System.Windows.Forms.PictureBox();
             this.lblTimestampOptions = new System.Windows.Forms.Label();
-            this.certListTsa = new DorreTor.Certificates.CertificateInfoView.CertificateList();
+            this.certListTsa = new DorreTor.eDoc.CertificateList();
             this.tableSigType = new System.Windows.Forms.TableLayoutPanel();
             this.grpSigLevel = new System.Windows.Forms.GroupBox();
             this.rbVerified = new System.Windows.Forms.RadioButton();
@@ -62,7 +62,7 @@ namespace DorreTor.eDoc
             this.tableSelectCert = new System.Windows.Forms.TableLayoutPanel();
             this.picSelectCert = new System.Windows.Forms.PictureBox();
             this.labelSelectCertificate = new System.Windows.Forms.Label();
-            this.certListSign = new DorreTor.Certificates.CertificateInfoView.CertificateList();
+            this.certListSign = new DorreTor.eDoc.CertificateList();
             this.panelStepSelectCert = new System.Windows.Forms.Panel();
             this.imglstPropsSmall = new System.Windows.Forms.ImageList(this.components);
             this.tableLayoutButtons = new System.Windows.Forms.TableLayoutPanel();
@@ -685,8 +685,8 @@ namespace DorreTor.eDoc
         private System.Windows.Forms.RadioButton rbVerified;
         private System.Windows.Forms.RadioButton rbTimestamped;
         private System.Windows.Forms.RadioButton rbBasic;
-        private DorreTor.Certificates.CertificateInfoView.CertificateList certListSign;
-        private DorreTor.Certificates.CertificateInfoView.CertificateList certListTsa;
+        private DorreTor.eDoc.CertificateList certListSign;
+        private DorreTor.eDoc.CertificateList certListTsa;
         private System.Windows.Forms.Button btnStart;
         private System.Windows.Forms.ListView lvReview;
         private System.Windows.Forms.ColumnHeader colPropName;
