@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 
 namespace DorreTor.eDoc
@@ -17,10 +18,21 @@ namespace DorreTor.eDoc
         {
             try
             {
-                ProcessStartInfo info = new ProcessStartInfo(Path);
-                info.UseShellExecute = true;
-                if (!string.IsNullOrEmpty(Verb))
-                    info.Verb = Verb;
+                ProcessStartInfo info;
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    // Mono's shell execute starts no handler for documents or URLs; the
+                    // desktop's opener does.
+                    info = new ProcessStartInfo("xdg-open", "\"" + Path + "\"");
+                    info.UseShellExecute = false;
+                }
+                else
+                {
+                    info = new ProcessStartInfo(Path);
+                    info.UseShellExecute = true;
+                    if (!string.IsNullOrEmpty(Verb))
+                        info.Verb = Verb;
+                }
                 Process process = Process.Start(info);
                 if (process != null)
                     process.Dispose();
