@@ -40,9 +40,12 @@ namespace DorreTor.eDoc.Tests
         [Fact]
         public void StartWithoutFileShowsEmptyDefaultDocument()
         {
+            // a saved size larger than the screen falls back to the default size
+            Settings.Default.MainWindowSize = new Size(5000, 5000);
             Ui.Run(() =>
             {
                 frmMain form = Ui.Start("");
+                Assert.Equal(new Size(800, 625), form.Size);
                 Assert.Equal(EDocument.DefaultTemplate.id, Globals.EDocument.CustomTemplate.id);
                 Assert.Empty(Globals.EDocument.Files);
                 Assert.Equal(Strings.DocumentNotSaved, form.Field<StatusStrip>("statusStrip").Items[0].Text);
