@@ -39,7 +39,7 @@ namespace DorreTor.eDoc
             this.lvwProperties.Location = new System.Drawing.Point(12, 12);
             this.lvwProperties.MultiSelect = false;
             this.lvwProperties.Name = "lvwProperties";
-            this.lvwProperties.Size = new System.Drawing.Size(520, 260);
+            this.lvwProperties.Size = new System.Drawing.Size(596, 260);
             this.lvwProperties.TabIndex = 0;
             this.lvwProperties.UseCompatibleStateImageBehavior = false;
             this.lvwProperties.View = System.Windows.Forms.View.Details;
@@ -55,7 +55,7 @@ namespace DorreTor.eDoc
             // 
             this.colPropValue.Tag = "colPropValue";
             this.colPropValue.Text = "Value";
-            this.colPropValue.Width = 345;
+            this.colPropValue.Width = 420;
             // 
             // lblStatus
             // 
@@ -65,14 +65,14 @@ namespace DorreTor.eDoc
             this.lblStatus.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblStatus.Location = new System.Drawing.Point(12, 282);
             this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new System.Drawing.Size(320, 18);
+            this.lblStatus.Size = new System.Drawing.Size(400, 18);
             this.lblStatus.TabIndex = 1;
             this.lblStatus.Text = "Signature status";
             // 
             // btnReport
             // 
             this.btnReport.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnReport.Location = new System.Drawing.Point(346, 278);
+            this.btnReport.Location = new System.Drawing.Point(422, 278);
             this.btnReport.Name = "btnReport";
             this.btnReport.Size = new System.Drawing.Size(90, 23);
             this.btnReport.TabIndex = 2;
@@ -83,7 +83,7 @@ namespace DorreTor.eDoc
             // 
             this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new System.Drawing.Point(442, 278);
+            this.btnCancel.Location = new System.Drawing.Point(518, 278);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(90, 23);
             this.btnCancel.TabIndex = 3;
@@ -94,7 +94,7 @@ namespace DorreTor.eDoc
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(544, 313);
+            this.ClientSize = new System.Drawing.Size(620, 313);
             this.Controls.Add(this.lvwProperties);
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.btnReport);

@@ -42,7 +42,7 @@ namespace DorreTor.eDoc
             this.lvwSteps.Location = new System.Drawing.Point(12, 12);
             this.lvwSteps.MultiSelect = false;
             this.lvwSteps.Name = "lvwSteps";
-            this.lvwSteps.Size = new System.Drawing.Size(560, 250);
+            this.lvwSteps.Size = new System.Drawing.Size(696, 250);
             this.lvwSteps.TabIndex = 0;
             this.lvwSteps.UseCompatibleStateImageBehavior = false;
             this.lvwSteps.View = System.Windows.Forms.View.Details;
@@ -51,19 +51,19 @@ namespace DorreTor.eDoc
             // 
             this.colItem.Tag = "colItem";
             this.colItem.Text = "Signature";
-            this.colItem.Width = 150;
+            this.colItem.Width = 130;
             // 
             // colAction
             // 
             this.colAction.Tag = "colAction";
             this.colAction.Text = "Action";
-            this.colAction.Width = 210;
+            this.colAction.Width = 240;
             // 
             // colResult
             // 
             this.colResult.Tag = "colResult";
             this.colResult.Text = "Result";
-            this.colResult.Width = 180;
+            this.colResult.Width = 300;
             // 
             // progressBar
             // 
@@ -71,7 +71,7 @@ namespace DorreTor.eDoc
             | System.Windows.Forms.AnchorStyles.Right)));
             this.progressBar.Location = new System.Drawing.Point(12, 270);
             this.progressBar.Name = "progressBar";
-            this.progressBar.Size = new System.Drawing.Size(560, 18);
+            this.progressBar.Size = new System.Drawing.Size(696, 18);
             this.progressBar.TabIndex = 1;
             // 
             // lblStatus
@@ -81,14 +81,14 @@ namespace DorreTor.eDoc
             this.lblStatus.AutoEllipsis = true;
             this.lblStatus.Location = new System.Drawing.Point(12, 296);
             this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new System.Drawing.Size(560, 18);
+            this.lblStatus.Size = new System.Drawing.Size(696, 18);
             this.lblStatus.TabIndex = 2;
             this.lblStatus.Text = "Verifying...";
             // 
             // btnReport
             // 
             this.btnReport.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnReport.Location = new System.Drawing.Point(386, 322);
+            this.btnReport.Location = new System.Drawing.Point(522, 322);
             this.btnReport.Name = "btnReport";
             this.btnReport.Size = new System.Drawing.Size(90, 23);
             this.btnReport.TabIndex = 3;
@@ -98,7 +98,7 @@ namespace DorreTor.eDoc
             // btnCancel
             // 
             this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnCancel.Location = new System.Drawing.Point(482, 322);
+            this.btnCancel.Location = new System.Drawing.Point(618, 322);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(90, 23);
             this.btnCancel.TabIndex = 4;
@@ -110,7 +110,7 @@ namespace DorreTor.eDoc
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(584, 357);
+            this.ClientSize = new System.Drawing.Size(720, 357);
             this.Controls.Add(this.lvwSteps);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.lblStatus);
