@@ -76,7 +76,6 @@ namespace eSigner
             dt.Columns.Add("Qüv. minmə tarixi", typeof(DateTime));
             dt.Columns.Add("Qüv. düşmə tarixi", typeof(DateTime));
             dt.Columns.Add("Seriya nömrəsi", typeof(string));
-            dt.Columns.Add("subject", typeof(string));
 
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadOnly);
@@ -86,12 +85,11 @@ namespace eSigner
                     continue;
                 if (mode == 2 && !cert.HasPrivateKey)
                     continue;
-                dt.Rows.Add(new object[] { Main.GetCN(cert.Subject), Main.GetCN(cert.Issuer), cert.NotBefore, cert.NotAfter, cert.SerialNumber, cert.Subject });
+                dt.Rows.Add(new object[] { Main.GetCN(cert.Subject), Main.GetCN(cert.Issuer), cert.NotBefore, cert.NotAfter, cert.SerialNumber });
             }
             store.Close();
 
             gCertificates.DataSource = dt;
-            gCertificates.Columns["subject"].Visible = false;
             bOK.Enabled = dt.Rows.Count > 0;
         }
 
@@ -132,24 +130,21 @@ namespace eSigner
         {
             if (mode == 0 || gCertificates.CurrentRow == null) return;
             string serial = gCertificates.CurrentRow.Cells["Seriya nömrəsi"].Value.ToString();
-            string subject = gCertificates.CurrentRow.Cells["subject"].Value.ToString();
+            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadOnly);
+            X509Certificate2Collection found = store.Certificates.Find(X509FindType.FindBySerialNumber, serial, false);
+            store.Close();
+            if (found.Count == 0) return;
 
             SignCertificateSerial = serial;
             AuthCertificateSerial = serial;
             if (mode == 1)
             {
-                X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                store.Open(OpenFlags.ReadOnly);
-                X509Certificate2Collection found = store.Certificates.Find(X509FindType.FindBySerialNumber, serial, false);
-                store.Close();
-                if (found.Count > 0)
-                {
-                    AuthCertificateSerial = FindAuthCertificateSerial(found[0]);
-                }
+                AuthCertificateSerial = FindAuthCertificateSerial(found[0]);
                 SignatureLevel = cbLevel.SelectedIndex == 1 ? SignatureLevel.Basic : SignatureLevel.Timestamped;
             }
             // new CertificateForm(1) ilə açanlar seçimi bu sahələrdən oxuyur
-            Main.DecrCerSubject = subject;
+            Main.DecrCerSubject = found[0].Subject;
             Main.DecrCerSerial = serial;
 
             DialogResult = DialogResult.OK;
