@@ -239,6 +239,8 @@ namespace eSigner
             dtSignatures.Columns.Add("timeStamp", typeof(DateTime));
             dtSignatures.Columns.Add("status_text", typeof(string));
             gSignatures.Columns["image"].DefaultCellStyle.NullValue = null;   
+            // Mono converts an unverified row's DBNull image to Image when painting and throws
+            gSignatures.CellFormatting += (s, e) => { if (e.Value == DBNull.Value) e.Value = null; };
             gSignatures.DataSource = dtSignatures;
 
             label1.Text = msFilesCaption;
@@ -886,7 +888,7 @@ namespace eSigner
 
         private void SaveEGizli()
         {
-            if (!File.Exists("Document\\sPackageEn.eimza"))
+            if (!File.Exists("Document/sPackageEn.eimza"))
             {
                 return;
             }
@@ -915,7 +917,7 @@ namespace eSigner
                     File.Copy("Document\\sPackageEn.eimza", f.FileName, true);
 
                     string[] Files;
-                    Files = Directory.GetFiles("Document\\");
+                    Files = Directory.GetFiles("Document/");
                     NewDocument();
                     PrepareMenu();
                 }
@@ -1183,7 +1185,7 @@ namespace eSigner
             SaveEdoc(AppPath + "\\Document\\sPackage.eimza");
             File.Create("Content\\document.xml").Close();
             EncryptPackage();
-            if (File.Exists("Document\\sPackageEn.eimza"))
+            if (File.Exists("Document/sPackageEn.eimza"))
             {
                 eSignerDocumentType = ESignerDocumentType.edtGizli;
                 SaveEGizli();
@@ -1467,7 +1469,8 @@ namespace eSigner
         private void CreateEcryptionPackage()
         {
            Directory.SetCurrentDirectory(AppPath);
-            Uri documentPartUri = new Uri("Content\\Document.xml", UriKind.Relative);
+            // Part names with '/' as Windows makes them; Mono would keep a backslash in the name
+            Uri documentPartUri = new Uri("Content/Document.xml", UriKind.Relative);
             Uri resourcePartUri = null;            
             string filename = "Document\\sPackageEn.eimza";
             PackUriHelper.CreatePartUri(documentPartUri);
@@ -1479,7 +1482,7 @@ namespace eSigner
                     CopyStream(fileStream, documentPart.GetStream());
                 }
                 package.CreateRelationship(documentPart.Uri, TargetMode.Internal, _samplePackageRelationshipType);
-                resourcePartUri = new Uri("Resources\\" + "sPackage.enc", UriKind.Relative);
+                resourcePartUri = new Uri("Resources/" + "sPackage.enc", UriKind.Relative);
                 PackUriHelper.CreatePartUri(resourcePartUri);
                 PackagePart resourcePart =
                 package.CreatePart(PackUriHelper.CreatePartUri(resourcePartUri), System.Net.Mime.MediaTypeNames.Image.Jpeg);
@@ -1491,7 +1494,7 @@ namespace eSigner
                 documentPart.CreateRelationship(new Uri("../Resources/" + "sPackage.enc", UriKind.Relative),
                 TargetMode.Internal, _sampleResourceRelationshipType);
 
-                resourcePartUri = new Uri("Resources\\" + "SessionKey.xml", UriKind.Relative);
+                resourcePartUri = new Uri("Resources/" + "SessionKey.xml", UriKind.Relative);
                 PackUriHelper.CreatePartUri(resourcePartUri);
                 PackagePart resourcePart2 =
                 package.CreatePart(PackUriHelper.CreatePartUri(resourcePartUri), System.Net.Mime.MediaTypeNames.Image.Jpeg);
@@ -1513,7 +1516,8 @@ namespace eSigner
         private void AddCertificate()
         {
             string path = UserCertificates.GetCertificateFolder() + "\\" + GetCN(gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["signer"].Value.ToString()) + ".cer";            
-            File.WriteAllText(path, gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["cert"].Value.ToString());                        
+            // DER bytes: Mono reads no bare base64 certificate file
+            File.WriteAllBytes(path, Convert.FromBase64String(gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["cert"].Value.ToString()));
         }
         //---------------------------------------------------------------------------------
         public X509Certificate2 GetDefaultSignCertificate()

@@ -84,7 +84,8 @@ namespace eSigner
 
                 X509Certificate2 chert = new X509Certificate2();
                 byte[] data = buf;
-                chert.Import(data);
+                // Mono's certificates are immutable (Import throws): the constructor reads the bytes
+                chert = new X509Certificate2(data);
 
                 // The grid shows only the common names of subject and issuer; the full subject
                 // goes into the hidden "subject" column.
