@@ -32,7 +32,7 @@ namespace DorreTor.eDoc
             StartVerification();
         }
 
-        internal void StartVerification()
+        private void StartVerification()
         {
             lvwSteps.Items.Clear();
             m_SignatureIndex = -1;
@@ -45,11 +45,6 @@ namespace DorreTor.eDoc
             Globals.EDocument.CheckCompleted += new EventHandler<EDocEventArgs>(OnStepFinish);
             m_VerifyThread = new Thread(Verify);
             m_VerifyThread.Start();
-        }
-
-        internal Thread VerifyThread
-        {
-            get { return m_VerifyThread; }
         }
 
         /// <summary>

@@ -160,7 +160,7 @@ namespace DorreTor.eDoc.Tests
             using (frmVerificationProgress frm = new frmVerificationProgress())
             {
                 frm.Show();
-                Pump(() => Globals.EDocument.VerificationReport != null && frm.VerifyThread == null);
+                Pump(() => Find<Button>(frm, "btnReport").Enabled);
                 Assert.Equal(expected, Globals.EDocument.VerificationReport.Status);
                 ListView steps = Find<ListView>(frm, "lvwSteps");
                 Assert.Equal(7, steps.Items.Count);
