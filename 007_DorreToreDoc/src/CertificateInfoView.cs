@@ -40,9 +40,13 @@ namespace DorreTor.Certificates.CertificateInfoView
 
     public class CertificateInfoView
     {
-        // Names of the purposes Mono's OID table does not know.
-        static readonly Dictionary<string, string> PurposeNames = new Dictionary<string, string>
+        // Names of the purposes and extensions Mono's OID table does not know.
+        static readonly Dictionary<string, string> OidNames = new Dictionary<string, string>
         {
+            { "2.5.29.35", "Authority Key Identifier" },
+            { "2.5.29.31", "CRL Distribution Points" },
+            { "2.5.29.32", "Certificate Policies" },
+            { "1.3.6.1.5.5.7.1.1", "Authority Information Access" },
             { "1.3.6.1.5.5.7.3.1", "Server Authentication" },
             { "1.3.6.1.5.5.7.3.2", "Client Authentication" },
             { "1.3.6.1.5.5.7.3.3", "Code Signing" },
@@ -81,7 +85,7 @@ namespace DorreTor.Certificates.CertificateInfoView
             all.Add(Attr("Public key", c.PublicKey.Oid.FriendlyName + " (" + c.PublicKey.Key.KeySize + " Bits)"));
             foreach (X509Extension ext in c.Extensions)
             {
-                string name = string.IsNullOrEmpty(ext.Oid.FriendlyName) ? ext.Oid.Value : ext.Oid.FriendlyName;
+                string name = OidName(ext.Oid);
                 IEnumerable<string> values = ext is X509EnhancedKeyUsageExtension ? GetPurposes() : FormatExtension(ext);
                 all.Add(new LocalizedAttribute(name, values, ext.Critical));
             }
@@ -106,13 +110,16 @@ namespace DorreTor.Certificates.CertificateInfoView
                 return result;
             }
             foreach (Oid oid in eku.EnhancedKeyUsages)
-            {
-                string name;
-                if (!PurposeNames.TryGetValue(oid.Value, out name))
-                    name = string.IsNullOrEmpty(oid.FriendlyName) ? oid.Value : oid.FriendlyName;
-                result.Add(name);
-            }
+                result.Add(OidName(oid));
             return result;
+        }
+
+        static string OidName(Oid oid)
+        {
+            string name;
+            if (!OidNames.TryGetValue(oid.Value, out name))
+                name = string.IsNullOrEmpty(oid.FriendlyName) ? oid.Value : oid.FriendlyName;
+            return name;
         }
 
         static IEnumerable<string> SplitName(X500DistinguishedName name)
