@@ -91,22 +91,24 @@ namespace DorreTor.eDoc.Tests
             return opened;
         }
 
-        [Fact]
-        public void WizardSignsTimestampedWithStoreCertificates()
+        [Theory]
+        [InlineData(SignatureLevel.Basic, 2)]
+        [InlineData(SignatureLevel.Timestamped, 3)]
+        public void WizardSignsWithStoreCertificates(SignatureLevel level, int pages)
         {
             EDocument doc = new EDocument(new OpenXMLStorageProvider());
             doc.AddFile(Encoding.UTF8.GetBytes("first"), "a.txt");
             Globals.EDocument = doc;
             Settings.Default.LastSigType = Strings.SimpleSignature;
-            Settings.Default.LastSigLevel = (int)SignatureLevel.Timestamped;
+            Settings.Default.LastSigLevel = (int)level;
             Settings.Default.LastCert = m_Pki.Id.Signing.SerialNumber;
             Settings.Default.LastTsaCert = m_Pki.Id.Authentication.SerialNumber;
             using (frmSigningWizard wizard = new frmSigningWizard(new SignatureTypes { simpleSignatureAllowed = true }))
             {
                 wizard.Show();
                 Button next = Find<Button>(wizard, "btnNext");
-                // Type page, signing certificate page, TSA certificate page, then the review page.
-                for (int page = 0; page < 3; page++)
+                // Type page, signing certificate page, TSA certificate page unless Basic, then the review page.
+                for (int page = 0; page < pages; page++)
                 {
                     Pump(() => next.Enabled);
                     next.PerformClick();
@@ -116,7 +118,7 @@ namespace DorreTor.eDoc.Tests
                 Assert.Contains(Strings.Sign_result_Success, Find<Label>(wizard, "lblStatus").Text);
             }
             Assert.Equal(m_Pki.Id.Signing.Thumbprint, doc.Signatures[0].SigningCertificate.Thumbprint);
-            Assert.NotNull(doc.Signatures[0].TimeStamp);
+            Assert.Equal(level != SignatureLevel.Basic, doc.Signatures[0].TimeStamp != null);
         }
 
         [Theory]
