@@ -143,6 +143,15 @@ namespace TestPki
                 Add(name, id.Signing, id.Authentication);
             }
             Add(StoreName.Root.ToString(), id.Root);
+            // Mono's newer chain code (a validOnly Find) reads trusted roots from a second store of its own.
+            var manager = Type.GetType("Mono.Security.X509.X509StoreManager, Mono.Security, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
+            if (manager != null)
+            {
+                var stores = manager.GetProperty("NewCurrentUser").GetValue(null);
+                var trusted = stores.GetType().GetProperty("TrustedRoot").GetValue(stores);
+                var root = Activator.CreateInstance(manager.Assembly.GetType("Mono.Security.X509.X509Certificate"), id.Root.RawData);
+                trusted.GetType().GetMethod("Import", new[] { root.GetType() }).Invoke(trusted, new[] { root });
+            }
         }
 
         private static void Add(string storeName, params X509Certificate2[] certs)
