@@ -179,7 +179,7 @@ namespace DorreTor.eDoc
             this.tableSigType.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tableSigType.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tableSigType.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tableSigType.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tableSigType.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableSigType.Size = new System.Drawing.Size(631, 413);
             this.tableSigType.TabIndex = 28;
             // 

@@ -370,6 +370,8 @@ namespace DorreTor.eDoc
             btnDetailsOrInterrupt.Visible = true;
             btnDetailsOrInterrupt.Enabled = true;
             btnDetailsOrInterrupt.Text = Strings.All_btnStop;
+            // The status label may still be hidden: its handle is made here, so the sign thread's updates go through Invoke.
+            IntPtr statusHandle = lblStatus.Handle;
             m_SignThread = new Thread(Sign);
             m_SignThread.Start();
         }
