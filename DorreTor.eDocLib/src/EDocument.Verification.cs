@@ -22,6 +22,8 @@ namespace DorreTor.eDocLib
         public VerificationResultEDoc VerifyAll()
         {
             VerificationResultEDoc result = new VerificationResultEDoc(m_Signatures.ToList());
+            // A run cut short leaves the document's report Unknown.
+            VerificationReport = new ActionResult(ActionStatus.Unknown, EDocMessages.VerificationFailed);
             if (m_Signatures.Count == 0)
             {
                 result.Status = ActionStatus.Unknown;
