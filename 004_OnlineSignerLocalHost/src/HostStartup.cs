@@ -22,7 +22,9 @@ namespace OnlineSignerLocal.Host
             _hostConfiguration = new ExtendHttpSelfHostConfiguration(url + ":" + port)
             {
                 MaxReceivedMessageSize = Int32.MaxValue,
-                MaxBufferSize = Int32.MaxValue
+                MaxBufferSize = Int32.MaxValue,
+                // Mono's self-host holds a pool thread for each pending receive (default 100 per CPU).
+                MaxConcurrentRequests = 4
             };
 
             _server = new HttpSelfHostServer(_hostConfiguration);
