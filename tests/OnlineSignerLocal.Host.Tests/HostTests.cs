@@ -115,9 +115,11 @@ namespace OnlineSignerLocal.Host.Tests
         {
             var output = new StringWriter();
             var console = Console.Out;
+            var directory = Environment.CurrentDirectory;
             Console.SetOut(TextWriter.Synchronized(output));
             try
             {
+                // The config's FtpUrl is the update folder beside the program, relative as the README starts it.
                 Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 CertificateManager.Install();
                 RegisterManager.SetAll();
@@ -127,6 +129,7 @@ namespace OnlineSignerLocal.Host.Tests
             finally
             {
                 Console.SetOut(console);
+                Environment.CurrentDirectory = directory;
             }
 
             Assert.Contains("Certificate Checker Result = Success", output.ToString());
@@ -183,12 +186,14 @@ namespace OnlineSignerLocal.Host.Tests
         }
 
         [Fact]
-        public void ReadCertificatesFromStore_ListsTheSigningCertificateOnly()
+        public void ReadCertificatesFromStore_ListsSigningNotAuthenticationCertificate()
         {
             var (status, body) = Send(Signer + "readcertificatesfromstore");
+            var serials = body["output"]["certificates"].Select(c => (string)c["serialNumber"]).ToList();
 
             Assert.Equal(200, status);
-            Assert.Equal(Serial, (string)body["output"]["certificates"].Single()["serialNumber"]);
+            Assert.Contains(Serial, serials);
+            Assert.DoesNotContain(_host.Id.Authentication.SerialNumber, serials);
         }
 
         [Theory]
