@@ -63,8 +63,13 @@ namespace TestPki
         {
             var folder = Path.Combine(Folder, "new-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var rootPfx = CreatePfx(RootSubject, null, X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, new string[0], NewSerial());
+            // The root's key comes from a fixed seed, so its Subject Key Identifier (the key of the Host's
+            // SupportedSignFormatsConfiguration) is the same on every machine.
+            var rootKeyRandom = SecureRandom.GetInstance("SHA256PRNG", false);
+            rootKeyRandom.SetSeed(System.Text.Encoding.ASCII.GetBytes(RootSubject));
+            var rootPfx = CreatePfx(RootSubject, null, X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, new string[0], NewSerial(), rootKeyRandom);
             var root = Load(rootPfx);
+            File.WriteAllBytes(Path.Combine(folder, "root.cer"), root.RawData);
             // EDocManager's neighbours: 16 digits kept, digit 16 is 0, an 11-digit counter; signing = authentication + 1.
             var master = NewSerial().Substring(0, 16);
             var counter = (long)(Random.NextDouble() * 0xFFFFFFFF00) + 0x100;
@@ -90,10 +95,10 @@ namespace TestPki
             }
         }
 
-        private static byte[] CreatePfx(string subject, X509Certificate2 issuer, X509KeyUsageFlags usage, string[] extendedKeyUsages, string serial)
+        private static byte[] CreatePfx(string subject, X509Certificate2 issuer, X509KeyUsageFlags usage, string[] extendedKeyUsages, string serial, SecureRandom keyRandom = null)
         {
             var keyGenerator = new RsaKeyPairGenerator();
-            keyGenerator.Init(new KeyGenerationParameters(Random, 2048));
+            keyGenerator.Init(new KeyGenerationParameters(keyRandom ?? Random, 2048));
             var keys = keyGenerator.GenerateKeyPair();
             var issuerCert = issuer == null ? null : DotNetUtilities.FromX509Certificate(issuer);
             var ca = (usage & X509KeyUsageFlags.KeyCertSign) != 0;

@@ -1,6 +1,7 @@
 // Stand-in for the certificate authority and its time-stamp and OCSP services: issues and installs the
 // test identity, then serves until killed. Usage: TestPki.exe [port]
 using System;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 
 namespace TestPki
@@ -14,7 +15,7 @@ namespace TestPki
             {
                 Console.WriteLine("TSA:  " + server.TsaUrl);
                 Console.WriteLine("OCSP: " + server.OcspUrl);
-                Console.WriteLine("Root:           " + id.Root.Subject + " " + id.Root.Thumbprint);
+                Console.WriteLine("Root:           " + id.Root.Subject + " " + id.Root.Thumbprint + " SKI " + ((X509SubjectKeyIdentifierExtension)id.Root.Extensions["2.5.29.14"]).SubjectKeyIdentifier.ToLower());
                 Console.WriteLine("Signing:        " + id.Signing.Subject + " serial " + id.Signing.SerialNumber);
                 Console.WriteLine("Authentication: " + id.Authentication.Subject + " serial " + id.Authentication.SerialNumber);
                 new ManualResetEvent(false).WaitOne();

@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
-using System.Xml.Linq;
 using AppManager;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -29,14 +27,6 @@ namespace OnlineSignerLocal.Host.Tests
 
         public HostFixture()
         {
-            // The root's SKI comes with its key, so the config learns it here, before anything reads the config
-            // (Mono's RefreshSection does not reload).
-            var configFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            var config = XDocument.Load(configFile);
-            config.Root.Element("SupportedSignFormatsConfiguration").Element("add").SetAttributeValue("key",
-                Id.Root.Extensions.OfType<X509SubjectKeyIdentifierExtension>().First().SubjectKeyIdentifier.ToLower());
-            config.Save(configFile);
-
             try
             {
                 _pki = new PkiServer(Id);
