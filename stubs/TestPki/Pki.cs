@@ -9,6 +9,7 @@ using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
@@ -19,13 +20,13 @@ namespace TestPki
 {
     public static class Pki
     {
-        public const string RootSubject = "CN=TestPki CA, O=TestPki";
+        private const string RootSubject = "CN=TestPki CA, O=TestPki";
         public const string PersonSubject = "CN=Test Person, SERIALNUMBER=TP0000001, O=TestPki, C=AZ";
         public const string SignPolicyOid = "1.3.6.1.4.1.311.10.3.12";
-        public const string ClientAuthOid = "1.3.6.1.5.5.7.3.2";
-        public const string TimeStampingOid = "1.3.6.1.5.5.7.3.8";
-        public const string OcspUrl = "http://127.0.0.1:8090/ocsp";
-        public static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".testpki");
+        private const string ClientAuthOid = "1.3.6.1.5.5.7.3.2";
+        private const string TimeStampingOid = "1.3.6.1.5.5.7.3.8";
+        private const string OcspUrl = "http://127.0.0.1:8090/ocsp";
+        internal static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".testpki");
         private const string Password = "testpki";
         private static readonly string IdentityFolder = Path.Combine(Folder, "identity");
         private static readonly string[] Names = { "root", "signing", "authentication", "tsa" };
@@ -99,7 +100,12 @@ namespace TestPki
         {
             var keyGenerator = new RsaKeyPairGenerator();
             keyGenerator.Init(new KeyGenerationParameters(keyRandom ?? Random, 2048));
-            var keys = keyGenerator.GenerateKeyPair();
+            AsymmetricCipherKeyPair keys;
+            do
+            {
+                keys = keyGenerator.GenerateKeyPair();
+            }
+            while (!FillsLength((RsaPrivateCrtKeyParameters)keys.Private));
             var issuerCert = issuer == null ? null : DotNetUtilities.FromX509Certificate(issuer);
             var ca = (usage & X509KeyUsageFlags.KeyCertSign) != 0;
             var g = new X509V3CertificateGenerator();
@@ -138,6 +144,19 @@ namespace TestPki
                 store.Save(ms, Password.ToCharArray(), Random);
                 return ms.ToArray();
             }
+        }
+
+        /// <summary>
+        /// Under Mono a certificate taken from a store gets its key through BoringSSL, as DER whose private parts
+        /// are padded to the modulus length (D) or half of it; BoringSSL refuses the non-minimal INTEGER a zero
+        /// byte of padding makes, and the certificate shows no private key. So each part must fill its length.
+        /// </summary>
+        private static bool FillsLength(RsaPrivateCrtKeyParameters key)
+        {
+            var bytes = (key.Modulus.BitLength + 7) / 8;
+            var half = (bytes + 1) / 2;
+            return key.Exponent.BitLength > (bytes - 1) * 8
+                && new[] { key.P, key.Q, key.DP, key.DQ, key.QInv }.All(v => v.BitLength > (half - 1) * 8);
         }
 
         private static void Install(TestIdentity id)
