@@ -239,7 +239,7 @@ namespace DorreTor.eDocLib
                 Add(digest, doc.CreateElement("ds", "DigestValue", SignedXml.XmlDsigNamespaceUrl)).InnerText = Convert.ToBase64String(sha.ComputeHash(cert.RawData));
             XmlElement issuerSerial = Add(certEl, Xades(doc, "IssuerSerial"));
             Add(issuerSerial, doc.CreateElement("ds", "X509IssuerName", SignedXml.XmlDsigNamespaceUrl)).InnerText = cert.Issuer;
-            Add(issuerSerial, doc.CreateElement("ds", "X509SerialNumber", SignedXml.XmlDsigNamespaceUrl)).InnerText = cert.SerialNumber;
+            Add(issuerSerial, doc.CreateElement("ds", "X509SerialNumber", SignedXml.XmlDsigNamespaceUrl)).InnerText = new Org.BouncyCastle.Math.BigInteger(cert.SerialNumber, 16).ToString();
 
             if (properties != null && properties.Type != null && properties.Type.name != null)
             {
