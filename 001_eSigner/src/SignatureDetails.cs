@@ -74,7 +74,7 @@ namespace eSigner
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "Sertifikasiya mərkəzi", document.Signatures[signatureIndex].SigningCertificate.Issuer });
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "İmzalama tarixi", document.Signatures[signatureIndex].SigningTime.ToString() });
 
-            // The time stamp row is shown for every level except Basic; when no time stamp is
+            // The time stamp row is shown for every level except XES_Basic; when no time stamp is
             // present the row still appears with the "none" text and the success icon.
             if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
             {
@@ -102,7 +102,7 @@ namespace eSigner
                         dt.Rows.Add(new Object[] { GetImageByStatus(document.Signatures[signatureIndex].VerificationReport.Details[i].Status), "Sertifikatın yoxlanılması", GetActionDetailsMessage(document.Signatures[signatureIndex].VerificationReport.Details[i]) });
                         break;
                     case EDocActions.SignatureTimeValueChecking:
-                        // The time value check row is hidden for Basic signatures, matching
+                        // The time value check row is hidden for XES_Basic signatures, matching
                         // the time stamp row above.
                         if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
                         {
