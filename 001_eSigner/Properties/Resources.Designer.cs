@@ -12,8 +12,6 @@ namespace eSigner.Properties {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
         internal Resources() {
         }
         
@@ -26,13 +24,8 @@ namespace eSigner.Properties {
             }
         }
         
-        internal static global::System.Globalization.CultureInfo Culture {
-            get { return resourceCulture; }
-            set { resourceCulture = value; }
-        }
-        
         private static System.Drawing.Bitmap GetBitmap(string name) {
-            return ((System.Drawing.Bitmap)(ResourceManager.GetObject(name, resourceCulture)));
+            return ((System.Drawing.Bitmap)(ResourceManager.GetObject(name)));
         }
         
         internal static System.Drawing.Bitmap _1316587975_Thumbs_Up { get { return GetBitmap("1316587975_Thumbs_Up"); } }

@@ -8,8 +8,6 @@ namespace DorreTor.eDoc.Properties {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal Resources() {
         }
@@ -25,19 +23,9 @@ namespace DorreTor.eDoc.Properties {
             }
         }
         
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
-        
         internal static global::System.Drawing.Bitmap e_imza_icon3 {
             get {
-                object obj = ResourceManager.GetObject("e_imza_icon3", resourceCulture);
+                object obj = ResourceManager.GetObject("e_imza_icon3");
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
