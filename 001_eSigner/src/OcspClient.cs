@@ -5,12 +5,9 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 
 using Org.BouncyCastle.Asn1;
-using Org.BouncyCastle.Asn1.Ocsp;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Ocsp;
-using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509.Extension;
-using X509Extension = Org.BouncyCastle.Asn1.X509.X509Extension;
 
 namespace eSigner
 {
@@ -56,13 +53,6 @@ namespace eSigner
                 CertificateID id = new CertificateID(CertificateID.HashSha1, issuer, cert.SerialNumber);
                 OcspReqGenerator generator = new OcspReqGenerator();
                 generator.AddRequest(id);
-                byte[] nonce = new byte[16];
-                new SecureRandom().NextBytes(nonce);
-                generator.SetRequestExtensions(new X509Extensions(
-                    new Dictionary<DerObjectIdentifier, X509Extension>
-                    {
-                        { OcspObjectIdentifiers.PkixOcspNonce, new X509Extension(false, new DerOctetString(new DerOctetString(nonce))) }
-                    }));
 
                 byte[] response = PostRequest(GetAuthorityInformationAccessOcspUrl(cert)[0], generator.Generate().GetEncoded());
                 OcspResp ocspResponse = new OcspResp(response);
