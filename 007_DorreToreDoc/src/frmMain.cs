@@ -1820,6 +1820,7 @@ namespace DorreTor.eDoc
 						t = eDocUtil.LoadTemplate(templateStream);
 					}
 
+					// Menu items: Mono raises DropDownItemClicked for no ToolStripButton in a drop-down.
 					ToolStripMenuItem button = new ToolStripMenuItem(t.info.description);
 					button.Tag = fi.FullName;
 					toolstrip_NewEDoc.DropDownItems.Add(button);
