@@ -22,10 +22,13 @@ namespace eSigner.Tests
             Ui.Call(main, "gDocument_DragDrop", null, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy));
 
         [Fact]
-        public void E1_StartedWithAnEimza_ListsItsFiles() => Ui.Run(work =>
+        public void E1_E3_StartedWithAnEimza_ListsItsFilesUnzipped() => Ui.Run(work =>
         {
             using (Main main = Ui.Show(Ui.Eimza(work, "a.txt", "b.txt")))
+            {
                 Assert.Equal(new[] { "doc.eimza\\a.txt", "doc.eimza\\b.txt" }, Ui.Files(main).Select(f => f[0]).OrderBy(n => n));
+                Assert.All(Ui.Files(main), f => Assert.Equal("content of " + Path.GetFileName(f[1]), File.ReadAllText(f[1])));
+            }
         });
 
         [Fact]
@@ -41,19 +44,6 @@ namespace eSigner.Tests
                 Select(main, 0);
                 Ui.Call(main, "DeleteFile");
                 Assert.Equal(new[] { b }, Ui.Files(main).Select(f => f[1]));
-            }
-        });
-
-        [Fact]
-        public void E3_OpenedEimza_ShowsItsFilesUnzipped() => Ui.Run(work =>
-        {
-            string doc = Ui.Eimza(work, "a.txt", "b.txt");
-            using (Main main = Ui.Show())
-            {
-                Ui.Call(main, "OpenDocument", doc);
-                Ui.Idle(main);
-                Assert.Equal(new[] { "a.txt", "b.txt" }, Names(main));
-                Assert.All(Ui.Files(main), f => Assert.Equal("content of " + Path.GetFileName(f[1]), File.ReadAllText(f[1])));
             }
         });
 
