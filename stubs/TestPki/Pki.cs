@@ -174,6 +174,15 @@ namespace TestPki
                 var stores = manager.GetProperty("NewCurrentUser").GetValue(null);
                 var trusted = stores.GetType().GetProperty("TrustedRoot").GetValue(stores);
                 var root = Activator.CreateInstance(manager.Assembly.GetType("Mono.Security.X509.X509Certificate"), id.Root.RawData);
+                // An earlier identity's root is filed under the same name, which Import would not overwrite.
+                foreach (var old in ((System.Collections.IEnumerable)trusted.GetType().GetProperty("Certificates").GetValue(trusted)).Cast<object>().ToList())
+                {
+                    if (old.GetType().GetProperty("SubjectName").GetValue(old).ToString().Contains("TestPki CA") &&
+                        !((byte[])old.GetType().GetProperty("RawData").GetValue(old)).SequenceEqual(id.Root.RawData))
+                    {
+                        trusted.GetType().GetMethod("Remove", new[] { root.GetType() }).Invoke(trusted, new[] { old });
+                    }
+                }
                 trusted.GetType().GetMethod("Import", new[] { root.GetType() }).Invoke(trusted, new[] { root });
             }
         }
