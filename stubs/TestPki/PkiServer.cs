@@ -41,6 +41,26 @@ namespace TestPki
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
+        /// <summary>
+        /// Serves on 8090; while a running TestPki.exe holds that port (it answers OCSP, the certificates' AIA,
+        /// from the same ~/.testpki), serves the time-stamps on a free port of its own.
+        /// </summary>
+        public static PkiServer Start(TestIdentity id)
+        {
+            try
+            {
+                return new PkiServer(id);
+            }
+            catch (Exception)
+            {
+                var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                var port = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+                return new PkiServer(id, port);
+            }
+        }
+
         /// <summary>From now on OCSP answers "revoked" for this certificate (also in other processes).</summary>
         public void Revoke(X509Certificate2 cert)
         {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Packaging;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -24,19 +23,7 @@ namespace DorreTor.eDoc.Tests
 
         public SignatureFixture()
         {
-            try
-            {
-                Server = new PkiServer(Id);
-            }
-            catch (Exception)
-            {
-                // A running TestPki.exe holds 8090 and answers OCSP; time-stamps come from our own port.
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Server = new PkiServer(Id, port);
-            }
+            Server = PkiServer.Start(Id);
             EdocLibConfig.Instance.Authorities.Add(new EDocLibAuthorityConfig(Id.Signing.Issuer, Server.TsaUrl));
         }
 

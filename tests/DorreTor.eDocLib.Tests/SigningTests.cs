@@ -22,20 +22,7 @@ namespace DorreTor.eDocLib.Tests
 
         public PkiFixture()
         {
-            try
-            {
-                Server = new PkiServer(Id);
-            }
-            catch (Exception)
-            {
-                // A running TestPki.exe holds 8090 and answers OCSP (the certificates' AIA) from
-                // the same ~/.testpki; the time-stamps come from a server of our own.
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Server = new PkiServer(Id, port);
-            }
+            Server = PkiServer.Start(Id);
         }
 
         public void Dispose()

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.IO.Packaging;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
@@ -24,19 +23,7 @@ namespace eSigner.Tests
 
         public PkiFixture()
         {
-            try
-            {
-                Server = new PkiServer(Id);
-            }
-            catch (Exception)
-            {
-                // A running TestPki.exe holds 8090 and answers OCSP from the same ~/.testpki; time-stamps come from a server of our own.
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                int port = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
-                Server = new PkiServer(Id, port);
-            }
+            Server = PkiServer.Start(Id);
             EdocLibConfig.Instance.Authorities.Add(new EDocLibAuthorityConfig(Id.Signing.Issuer, Server.TsaUrl));
             Setting("signcerserial", Id.Signing.SerialNumber);
         }
