@@ -53,6 +53,7 @@ namespace EdocVerificationService.Utils
             {
                 extracted.Add(ReadFromPath(path));
             }
+            DeleteTepmPath(currentDir);
 
             return extracted;
 
@@ -62,13 +63,12 @@ namespace EdocVerificationService.Utils
         private FileDetails ReadFromPath(string path)
         {
             FileDetails file = new FileDetails();
-            // The file name is taken as the text after the last backslash or directory separator.
+            // The file name is taken as the text after the last backslash or directory separator,
+            // unescaped as the package's part names are.
             string[] paths = path.Split(SEPARATOR, Path.DirectorySeparatorChar);
             file.RawData = File.ReadAllBytes(path);
-            file.FileName = paths[paths.Length - 1];
+            file.FileName = System.Uri.UnescapeDataString(paths[paths.Length - 1]);
 
-            DeleteTepmPath(path);
-            
             return file;
         }
 
