@@ -259,9 +259,9 @@ namespace eSigner
             {
                 document.Close();
                 document = null;
-                if (System.IO.File.Exists("temp\\" + tmpDocumentFileName))
+                if (System.IO.File.Exists("temp/" + tmpDocumentFileName))
                 {
-                    File.Delete("temp\\" + tmpDocumentFileName);
+                    File.Delete("temp/" + tmpDocumentFileName);
                 }
             }
             eSignerDocumentType = ESignerDocumentType.edtEImza;            
@@ -306,6 +306,9 @@ namespace eSigner
             {
                 AddFileToList("", fileName);
                 SignType = 2;
+                // the list is the document now: CreateEdoc builds it again from the list
+                document?.Close();
+                document = null;
                 PrepareMenu();
             }
             catch (Exception ex)
@@ -338,6 +341,8 @@ namespace eSigner
                         label1.Text = msFilesCaption + " (" + dtFiles.Rows.Count.ToString() + ")";
                     }
                     SignType = 2; //sənədə edit edilib və bu onu göstərir ki, imza əlavə etmək lazımdır
+                    document?.Close();
+                    document = null;
                     PrepareMenu();
                 }
                 catch (Exception ex)
@@ -635,7 +640,10 @@ namespace eSigner
                 string[] Files = Directory.GetFiles(currentDocFolder + "\\EDoc\\Documents", "*.*", SearchOption.AllDirectories);
                 for (int i = 0; i < Files.Count<string>(); i++)
                 {
-                    AddFileToList(f, Files[i]);
+                    // the zip entries hold the part names escaped; the files take the documents' own names
+                    string name = Path.Combine(Path.GetDirectoryName(Files[i]), Uri.UnescapeDataString(Path.GetFileName(Files[i])));
+                    if (name != Files[i]) File.Move(Files[i], name);
+                    AddFileToList(f, name);
                 }
             }
             catch (Exception)
@@ -779,10 +787,12 @@ namespace eSigner
         {
             try
             {
-                string filePath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\zmwgp.cer";
+                string filePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "zmwgp.cer");
                 System.IO.File.WriteAllText(filePath, gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["cert"].Value.ToString());
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
                 p.StartInfo.FileName = filePath;
+                if (Environment.OSVersion.Platform == PlatformID.Unix) // Mono's shell execute opens no document; the desktop's opener does
+                    p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + filePath + "\"") { UseShellExecute = false };
                 p.Start();
             }
             catch(Exception)
@@ -1044,6 +1054,8 @@ namespace eSigner
             string path = "eSigner_AZ.chm";
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = path;
+            if (Environment.OSVersion.Platform == PlatformID.Unix) // Mono's shell execute opens no document; the desktop's opener does
+                p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false };
             p.Start();
         }
 
@@ -1414,10 +1426,11 @@ namespace eSigner
         private void CreatePackage(bool sign, X509Certificate2 x509)
         {
             Directory.SetCurrentDirectory(AppPath);
-            Uri documentPartUri = new Uri("Content\\Document.xml", UriKind.Relative);
+            Uri documentPartUri = new Uri("Content/Document.xml", UriKind.Relative);
             Uri resourcePartUri = null;
             ClearFolder("Resources\\");
             ClearFolder("Document\\");
+            File.Create("Content\\document.xml").Close();
             string filename = "Document\\sPackage.eimza";
 
             for (int i = 0; i < gDocument.Rows.Count; i++)
@@ -1435,11 +1448,11 @@ namespace eSigner
                     CopyStream(fileStream, documentPart.GetStream());
                 }
                 package.CreateRelationship(documentPart.Uri, TargetMode.Internal, _samplePackageRelationshipType);
-                string[] Files = Directory.GetFiles("Resources\\", "*.*", SearchOption.AllDirectories);
+                string[] Files = Directory.GetFiles("Resources/", "*.*", SearchOption.AllDirectories);
                 for (int i = 0; i < Files.Count<string>(); i++)
                 {
                     string fName = Path.GetFileName(Files[i]);
-                    resourcePartUri = new Uri("Resources\\" + fName, UriKind.Relative);
+                    resourcePartUri = new Uri("Resources/" + fName, UriKind.Relative);
                     PackUriHelper.CreatePartUri(resourcePartUri);
                     PackagePart resourcePart =
                     package.CreatePart(PackUriHelper.CreatePartUri(resourcePartUri), System.Net.Mime.MediaTypeNames.Image.Jpeg);
@@ -1458,7 +1471,7 @@ namespace eSigner
                     SignAllParts(package, x509);
                 }
                 string[] Files2;
-                Files2 = Directory.GetFiles("Resources\\");
+                Files2 = Directory.GetFiles("Resources/");
                 foreach (string s in Files2)
                 {
                     File.Delete(s);
@@ -1508,8 +1521,8 @@ namespace eSigner
 
                 package.Flush();
 
-                File.Delete("Resources\\sPackage.enc");
-                File.Delete("Resources\\SessionKey.xml");
+                File.Delete("Resources/sPackage.enc");
+                File.Delete("Resources/SessionKey.xml");
             }
         }
         //---------------------------------------------------------------------------------

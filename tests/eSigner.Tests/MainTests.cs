@@ -24,9 +24,9 @@ namespace eSigner.Tests
         [Fact]
         public void E1_E3_StartedWithAnEimza_ListsItsFilesUnzipped() => Ui.Run(work =>
         {
-            using (Main main = Ui.Show(Ui.Eimza(work, "a.txt", "b.txt")))
+            using (Main main = Ui.Show(Ui.Eimza(work, "a.txt", "my notes.txt", "Ərizə.txt")))
             {
-                Assert.Equal(new[] { "doc.eimza\\a.txt", "doc.eimza\\b.txt" }, Ui.Files(main).Select(f => f[0]).OrderBy(n => n));
+                Assert.Equal(new[] { "doc.eimza\\a.txt", "doc.eimza\\my notes.txt", "doc.eimza\\Ərizə.txt" }, Ui.Files(main).Select(f => f[0]).OrderBy(n => n, StringComparer.Ordinal));
                 Assert.All(Ui.Files(main), f => Assert.Equal("content of " + Path.GetFileName(f[1]), File.ReadAllText(f[1])));
             }
         });
@@ -65,6 +65,27 @@ namespace eSigner.Tests
                 Ui.Call(main, "OpenDocument", target);
                 Ui.Idle(main);
                 Assert.Equal(new[] { "a.txt", "b.txt" }, Names(main));
+            }
+        });
+
+        [Fact]
+        public void E4_AnOpenedEimzaEdited_SavesTheListAsItNowStands() => Ui.Run(work =>
+        {
+            string gamma = Path.Combine(work, "gamma.csv"), target = Path.Combine(work, "unsigned2.eimza");
+            File.WriteAllText(gamma, "content of gamma.csv");
+            using (Main main = Ui.Show(Ui.Eimza(work, "alpha.txt", "beta.bin")))
+            {
+                using (Answers answers = new Answers(target))
+                {
+                    Select(main, Ui.Files(main).FindIndex(f => f[1].EndsWith("beta.bin")));
+                    Ui.Call(main, "DeleteFile");
+                    Drop(main, gamma);
+                    Ui.Call(main, "miSaveDocument_Click", null, EventArgs.Empty);
+                }
+                Ui.Call(main, "OpenDocument", target);
+                Ui.Idle(main);
+                Assert.Equal(new[] { "alpha.txt", "gamma.csv" }, Names(main));
+                Assert.All(Ui.Files(main), f => Assert.Equal("content of " + Path.GetFileName(f[1]), File.ReadAllText(f[1])));
             }
         });
 

@@ -45,6 +45,8 @@ namespace eSigner.Tests
                     try
                     {
                         Directory.SetCurrentDirectory(work);
+                        // Mono's file dialogs open in the last folder they saw, which an earlier test deleted
+                        typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", work });
                         body(work);
                     }
                     catch (Exception e) { error = e; }
