@@ -259,10 +259,11 @@ namespace eSigner
             {
                 document.Close();
                 document = null;
-                if (System.IO.File.Exists("temp/" + tmpDocumentFileName))
-                {
-                    File.Delete("temp/" + tmpDocumentFileName);
-                }
+            }
+            // an edit drops the document (AddFile, DeleteFile), so its temp copy is checked on its own
+            if (System.IO.File.Exists("temp/" + tmpDocumentFileName))
+            {
+                File.Delete("temp/" + tmpDocumentFileName);
             }
             eSignerDocumentType = ESignerDocumentType.edtEImza;            
             label1.Text = msFilesCaption;
