@@ -190,6 +190,7 @@ namespace eSigner
             {
                 ProtocolForm frm = new ProtocolForm(Program.main, t1, mode);
                 DialogResult cc = frm.ShowDialog();
+                frm.Dispose();
                 if (cc == DialogResult.Yes)
                 {
                     res = true;

@@ -180,6 +180,10 @@ namespace eSigner
             {
                 return ESignerDocumentType.edtOldEImza;
             }
+            finally
+            {
+                document.Close();
+            }
         }  
 
         private void LoadCertificatesBySerialNumber(string authCertificateSerialNumber, string signCertificateSerialNumber, out X509Certificate2 authCertificate, out X509Certificate2 signCertificate)
@@ -209,7 +213,7 @@ namespace eSigner
             {
                 if (gDocument.Columns[i].Visible)
                 {
-                    gDocument.Columns[i].Width = (gDocument.ClientSize.Width - 5) / count;
+                    gDocument.Columns[i].Width = Math.Max(gDocument.Columns[i].MinimumWidth, (gDocument.ClientSize.Width - 5) / count);
                 }
             }
 
@@ -217,8 +221,9 @@ namespace eSigner
             gSignatures.Columns["image"].Width = 100;
             gSignatures.Columns["signtime"].Width = 150;
             gSignatures.Columns["timeStamp"].Width = 150;
-            gSignatures.Columns["signer"].Width = (gSignatures.ClientSize.Width - 400 - 5) / 2;
-            gSignatures.Columns["issuer"].Width = (gSignatures.ClientSize.Width - 400 - 5) / 2;
+            // a minimized window has no client width left for them
+            gSignatures.Columns["signer"].Width = Math.Max(gSignatures.Columns["signer"].MinimumWidth, (gSignatures.ClientSize.Width - 400 - 5) / 2);
+            gSignatures.Columns["issuer"].Width = Math.Max(gSignatures.Columns["issuer"].MinimumWidth, (gSignatures.ClientSize.Width - 400 - 5) / 2);
         }
 
         #region -- Form events
@@ -658,6 +663,8 @@ namespace eSigner
         {
             if (eSignerDocumentType == ESignerDocumentType.edtEImza)
             {                
+                // the worker refills dtSignatures: the grid shows a copy meanwhile
+                gSignatures.DataSource = dtSignatures.Copy();
                 bgwVerifyDoc.RunWorkerAsync();
             }
             else if (eSignerDocumentType == ESignerDocumentType.edtOldEImza)
@@ -772,6 +779,7 @@ namespace eSigner
             }
             catch (Exception er)
             {                
+                bgwSign.ReportProgress(0);
                 MessageBox.Show(er.Message, ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -1365,7 +1373,7 @@ namespace eSigner
                 }
                 catch
                 { 
-                
+                    MessageBox.Show(msErrDocumentSaved, ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 
             }
@@ -1705,6 +1713,8 @@ namespace eSigner
                     MessageBox.Show(mscrPrivateKeyNotFound, Main.ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                 }
+                else
+                    throw; // the caller keeps the package unsigned and says so
             }
         }
         //---------------------------------------------------------------------------------
@@ -1743,6 +1753,8 @@ namespace eSigner
                         MessageBox.Show(mscrPrivateKeyNotFound, Main.ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     }
+                    else
+                        MessageBox.Show(ex.Message, ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 package.Flush();
                 package.Close();
@@ -2291,6 +2303,7 @@ namespace eSigner
                     }
                     catch
                     {
+                        MessageBox.Show(msGeneralError, ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 else if (SignType == 3 || SignType == 5)

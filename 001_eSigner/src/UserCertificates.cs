@@ -68,11 +68,11 @@ namespace eSigner
 
             dt.Columns.Add("subject", typeof(string));
 
-            //certificateFolder
-            DirectoryInfo dirInfo = new DirectoryInfo(certificateFolder);
+            //certificateFolder; with none set in the settings or the registry the list stays empty
+            FileInfo[] files = certificateFolder == "" ? new FileInfo[0] : new DirectoryInfo(certificateFolder).GetFiles("*.cer");
             // Only files with a .cer extension are listed; a file that does not import as a
-            // certificate throws out of this loop and no grid is bound.
-            foreach (FileInfo file in dirInfo.GetFiles("*.cer"))
+            // certificate is passed over.
+            foreach (FileInfo file in files)
             {
                 FileStream stream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read);
                 int len = (int)stream.Length;
@@ -85,7 +85,14 @@ namespace eSigner
                 X509Certificate2 chert = new X509Certificate2();
                 byte[] data = buf;
                 // Mono's certificates are immutable (Import throws): the constructor reads the bytes
-                chert = new X509Certificate2(data);
+                try
+                {
+                    chert = new X509Certificate2(data);
+                }
+                catch (CryptographicException)
+                {
+                    continue;
+                }
 
                 // The grid shows only the common names of subject and issuer; the full subject
                 // goes into the hidden "subject" column.
@@ -141,13 +148,16 @@ namespace eSigner
         {
             try
             {
-                // Throws when no row is current; the empty catch then leaves the file and the grid
-                // as they were.
+                // Throws when no row is current or the file can't be deleted; the file and the grid
+                // then stay as they were.
                 string fullPath = gCertificates.Rows[gCertificates.CurrentRow.Index].Cells["path"].Value.ToString();
                 File.Delete(fullPath);
                 LoadCertificates();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Main.ProjectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -237,6 +247,8 @@ namespace eSigner
 
         private void gCertificates_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // a header's double click chooses nothing
+            if (e.RowIndex < 0) return;
             // The chosen file path is handed to Main as the encryption certificate before the form
             // closes.
             Main.EncCerName = gCertificates.Rows[gCertificates.CurrentRow.Index].Cells["path"].Value.ToString();

@@ -136,6 +136,36 @@ namespace eSigner.Tests
             }
         });
 
+        [Fact]
+        public void UserCertificates_ListsTheFolderSet_PassingOverACorruptFile_AndAHeaderDoubleClick() => Ui.Run(work =>
+        {
+            File.WriteAllBytes(Path.Combine(work, "recipient.cer"), pki.Id.Signing.Export(X509ContentType.Cert));
+            File.WriteAllText(Path.Combine(work, "corrupt.cer"), "not a certificate");
+            using (Main main = Ui.Show())
+            {
+                using (UserCertificates none = new UserCertificates(main))
+                {
+                    Ui.Call(none, "LoadCertificates"); // Mono's OnLoad would print what the Load handler throws
+                    Assert.Empty(Ui.Get<DataGridView>(none, "gCertificates").Rows);
+                }
+                pki.Setting("userCertificatesPath", work);
+                try
+                {
+                    using (UserCertificates form = new UserCertificates(main))
+                    {
+                        form.Show();
+                        DataGridViewRow row = Assert.Single(Ui.Get<DataGridView>(form, "gCertificates").Rows.Cast<DataGridViewRow>());
+                        Assert.Equal(pki.Id.Signing.Subject, row.Cells["subject"].Value);
+                        Main.EncCerName = "";
+                        Ui.Call(form, "gCertificates_CellDoubleClick", null, new DataGridViewCellEventArgs(1, -1));
+                        Assert.Equal("", Main.EncCerName);
+                        Assert.True(form.Visible);
+                    }
+                }
+                finally { pki.Setting("userCertificatesPath", ""); }
+            }
+        });
+
         [Theory]
         [InlineData(false, new string[0])]
         [InlineData(true, new[] { "Sertifikatın ləğv olunmuşdur" })]
