@@ -18,8 +18,7 @@ namespace OnlineImza.Core.Dtos
                 return ValidationResult.CreateErrorResult(2,"input is null");
             if(input.Files==null)
                 return ValidationResult.CreateErrorResult(2,"files is null");
-            // Only an empty list is rejected here; no upper bound is checked despite the message.
-            if(input.Files.Count == 0)
+            if(input.Files.Count == 0 || input.Files.Count >= 3)
                 return ValidationResult.CreateErrorResult(2,"files count must be greater than 0 and less than 3");
             for (int i = 0; i < input.Files.Count; i++)
             {
