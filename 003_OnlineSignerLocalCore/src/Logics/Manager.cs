@@ -47,8 +47,8 @@ namespace OnlineSignerLocal.Core.Logics
 
             var clientSignPolicyOid = (ConfigHelper.Instance.GetAppSetting(Configurations.HostConfiguration.ToString(), "SignPolicyOid"));
 
-            // Issuers are a comma-separated list; a certificate matching several issuers can be
-            // added more than once.
+            // Issuers are a comma-separated list; a certificate matching several issuers is
+            // added once.
             var issuers = (ConfigHelper.Instance.GetAppSetting(Configurations.HostConfiguration.ToString(), "Issuers").Split(','));
 
             var colSignCertificates = new X509Certificate2Collection();
@@ -57,7 +57,8 @@ namespace OnlineSignerLocal.Core.Logics
             {
                 // Certificates issued by a listed issuer are collected; IsSignCertificate below checks
                 // the sign policy (Mono's FindByApplicationPolicy matches only certificates without extensions).
-                colSignCertificates.AddRange(store.Certificates.Find(X509FindType.FindByIssuerName, item, false));
+                foreach (var certificate in store.Certificates.Find(X509FindType.FindByIssuerName, item, false))
+                    if (!colSignCertificates.Contains(certificate)) colSignCertificates.Add(certificate);
             });
 
             store.Close();
