@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using AppManager;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -125,6 +127,38 @@ namespace OnlineSignerLocal.Host.Tests
             Assert.Contains("Certificate Checker Result = Success", output.ToString());
             Assert.Contains("Version is up to date", output.ToString());
             Assert.Equal("OnlineSignerLocal.Host", RegisterDb.GetValue("AppId"));
+        }
+
+        [Fact]
+        public void Start_AnUpdaterThatDoesNotStart_LeavesTheHostServing()
+        {
+            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(work, "update")).FullName, "version.v"), "9.9.9.9");
+            var error = new StringWriter();
+            var console = Console.Error;
+            var directory = Environment.CurrentDirectory;
+            Console.SetError(TextWriter.Synchronized(error));
+            try
+            {
+                Environment.CurrentDirectory = work;
+                VersionManager.Check();
+                // Yes to the new version's question; no updater lies beside the program
+                for (var i = 0; i < 100 && !error.ToString().Contains("Win32Exception"); i++)
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                        box.Invoke((Action)(() => ((Button[])box.GetType().GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box))[0].PerformClick()));
+                    Thread.Sleep(100);
+                }
+            }
+            finally
+            {
+                Console.SetError(console);
+                Environment.CurrentDirectory = directory;
+                Directory.Delete(work, true);
+            }
+
+            Assert.Contains("Win32Exception", error.ToString());
+            Assert.Equal(200, Send("version").status);
         }
 
         [Fact]

@@ -79,16 +79,17 @@ namespace OnlineSignerLocal.Host.Helpers
                         if (MessageBox.Show("Yeni versiya mövcuddur. Yeniləmək isdəyirsiniz?", "Onlayn İmzalayıcı yenilənmə", MessageBoxButtons.YesNo, MessageBoxIcon.Question)
                             == DialogResult.Yes)
                         {
-                            timer.Dispose();
-
-                            HostStartup.StopHosting();
-
                             ProcessStartInfo processInfo = new ProcessStartInfo(Path.Combine(baseFolder, ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "UpdaterExeFileName")),
                             ftpUrl.Replace(" ", "%20%") + " " + baseFolder.Replace(" ", "%20%") + " " + ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "UpdateFolderName").Replace(" ", "%20%") + " " + currentFile.Replace(" ", "%20%") + " " + ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "UpdateUpdFileName").Replace(" ", "%20%"));
 
                             processInfo.Verb = "runas";
 
+                            // the host serves on until the updater has started
                             Process.Start(processInfo);
+
+                            timer.Dispose();
+
+                            HostStartup.StopHosting();
 
                             Process.GetCurrentProcess().Kill();
                         }
