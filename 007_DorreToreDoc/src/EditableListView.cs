@@ -127,9 +127,12 @@ namespace DorreTor.eDoc
                 // A handler can veto the commit through CancelEdit or rewrite Value; the text is
                 // written back only when no veto was set.
                 if (!args.CancelEdit) m_NowEditing.SubItems[1].Text = args.Value;
-                m_ActiveControl.Hide();
                 m_NowEditing = null;
+                // State is cleared before Hide so that a Leave raised by hiding the focused editor
+                // finds nothing to accept and EndEdit is raised once.
+                System.Windows.Forms.Control c = m_ActiveControl;
                 m_ActiveControl = null;
+                c.Hide();
             }
         }
 

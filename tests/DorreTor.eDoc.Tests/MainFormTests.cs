@@ -205,6 +205,29 @@ namespace DorreTor.eDoc.Tests
             Assert.Empty(Ui.Dialogs);
         }
 
+        [Fact]
+        public void ReturnInTheEditorCommitsOnce()
+        {
+            Ui.Run(() =>
+            {
+                frmMain form = Ui.Start(SamplePath);
+                form.Field<TabControl>("tabMain").SelectedTab = form.Field<TabPage>("tabPage2");
+                EditableListView list = form.Field<EditableListView>("lvDocProperties");
+                int ends = 0;
+                list.EndEdit += (s, e) => ends++;
+                list.Call("RaiseBeginEdit", Property(form, "Contract number"));
+                Control editor = list.ActiveControl;
+                Assert.True(editor.Focused);
+                // Windows moves the focus off an editor that hides; Mono keeps it there, so the test moves it.
+                editor.VisibleChanged += (s, e) => { if (!editor.Visible) list.Focus(); };
+                editor.Text = "C-3";
+                list.Call("Control_KeyUp", editor, new KeyEventArgs(Keys.Return));
+                Assert.Equal(1, ends);
+                Assert.Equal("C-3", Globals.EDocument.GetMetadataValue("Contract number"));
+            });
+            Assert.Empty(Ui.Dialogs);
+        }
+
         static void Edit(EditableListView list, ListViewItem item, string value)
         {
             list.Call("RaiseBeginEdit", item);
