@@ -95,7 +95,8 @@ namespace DorreTor.eDoc
 
         private void Splash_Click(object sender, EventArgs e)
         {
-            Stop();
+            // Through MustHide, so the waiting thread ends and closes the splash.
+            MustHide();
         }
 
         #region Windows Form Designer generated code

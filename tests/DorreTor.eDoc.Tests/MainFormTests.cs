@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DorreTor.eDoc.Properties;
@@ -51,6 +52,25 @@ namespace DorreTor.eDoc.Tests
                 Assert.Equal(Strings.DocumentNotSaved, form.Field<StatusStrip>("statusStrip").Items[0].Text);
             });
             Assert.Empty(Ui.Dialogs);
+        }
+
+        [Fact]
+        public void ClickOnTheSplashEndsItsWaitThread()
+        {
+            Thread wait = null;
+            Ui.Run(() =>
+            {
+                Splash.Start();
+                wait = (Thread)typeof(Splash).GetField("m_Thread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Splash splash = Application.OpenForms.OfType<Splash>().Single();
+                splash.Call("Splash_Click", splash, EventArgs.Empty);
+                for (int i = 0; i < 20 && wait.IsAlive; i++)
+                    Ui.Pump(100);
+            });
+            bool alive = wait.IsAlive;
+            // a thread left waiting would keep the test run from ending
+            typeof(Splash).GetField("m_MustHide", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            Assert.False(alive);
         }
 
         [Fact]
