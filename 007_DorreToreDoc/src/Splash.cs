@@ -45,6 +45,8 @@ namespace DorreTor.eDoc
         {
             if (null != m_Instance) return;
 
+            // Flags left set by an earlier splash would close this one at once.
+            m_MustHide = m_CanHide = false;
             m_Instance = new Splash();
             m_Instance.Show();
             // Paints before startup work occupies the UI thread.
