@@ -80,7 +80,7 @@ internal static class Program
 
     public static bool IsAssociated()
     {
-        return Registry.CurrentUser.OpenSubKey("Software\\Classess\\.edoc", false) == null;
+        return Registry.CurrentUser.OpenSubKey("Software\\Classes\\.edoc", false) != null;
     }
     public static void Associate()
     {

@@ -1,3 +1,4 @@
+using Microsoft.Win32;
 using Xunit;
 
 namespace DorreTor.eDoc.Tests
@@ -30,6 +31,28 @@ namespace DorreTor.eDoc.Tests
         public void MakeValidFileNameReplacesForbiddenCharacters(string name, string expected)
         {
             Assert.Equal(expected, Util.MakeValidFileName(name));
+        }
+
+        [Fact]
+        public void IsAssociatedFollowsTheEdocClassKey()
+        {
+            using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(@"Software\Classes\.edoc"))
+                if (existing != null)
+                {
+                    // this user's own association is left alone
+                    Assert.True(Program.IsAssociated());
+                    return;
+                }
+            Assert.False(Program.IsAssociated());
+            Registry.CurrentUser.CreateSubKey(@"Software\Classes\.edoc").Close();
+            try
+            {
+                Assert.True(Program.IsAssociated());
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKey(@"Software\Classes\.edoc");
+            }
         }
     }
 }
