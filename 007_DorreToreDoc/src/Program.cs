@@ -88,7 +88,7 @@ internal static class Program
 
         RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\.edoc"); //progIDKey
 
-        RegistryKey key1 = Registry.CurrentUser.CreateSubKey("Software\\Classess\\Applications\\MyNotepad.exe");
+        RegistryKey key1 = Registry.CurrentUser.CreateSubKey("Software\\Classes\\Applications\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe");
 
         RegistryKey key2 = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.edoc");
     }
