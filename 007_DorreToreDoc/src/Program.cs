@@ -91,6 +91,10 @@ internal static class Program
         RegistryKey key1 = Registry.CurrentUser.CreateSubKey("Software\\Classes\\Applications\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe");
 
         RegistryKey key2 = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.edoc");
+
+        key?.Close();
+        key1.Close();
+        key2.Close();
     }
 }
 }
