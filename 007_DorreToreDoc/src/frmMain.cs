@@ -2066,6 +2066,15 @@ namespace DorreTor.eDoc
 								MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 							if (reply == DialogResult.Yes)
 							{
+								// Prompt for saving document, as OpenEDOC does.
+								if (Globals.EDocument != null && Globals.EDocument.Dirty)
+								{
+									DialogResult res = MessageBox.Show(this,
+										Strings.OpenFile_SaveCurrent, Strings.OpenFile_Title,
+										MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+									if (res == DialogResult.Cancel || (res == DialogResult.Yes && !SaveEDOC(DIALOG_TYPE_SAVE, true)))
+										return;
+								}
 								OpenEDocFile(data[0]);
 							}
 

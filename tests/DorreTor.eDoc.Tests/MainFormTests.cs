@@ -141,6 +141,24 @@ namespace DorreTor.eDoc.Tests
         }
 
         [Fact]
+        public void DroppedEdocAsksToSaveTheChangedDocumentFirst()
+        {
+            string path = Path.Combine(m_Dir, "other.edoc");
+            EDocument other = new EDocument(new OpenXMLStorageProvider());
+            other.AddFile(Path.Combine(m_Dir, "b.txt"));
+            other.Save(path);
+            Ui.Run(() =>
+            {
+                frmMain form = Ui.Start("");
+                form.Call("AddFileToEDOC", Path.Combine(m_Dir, "a.txt"));
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
+                form.Call("lvwFiles_DragDrop", null, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Equal("a.txt", Globals.EDocument.Files.Single().Name);
+            }, "Yes", "Cancel");
+            Assert.Equal(new[] { Strings.Drag_Edoc_Title, Strings.OpenFile_Title }, Ui.Dialogs);
+        }
+
+        [Fact]
         public void SavedDocumentReopensWithItsFilesAndProperties()
         {
             string path = Path.Combine(m_Dir, "saved.edoc");
