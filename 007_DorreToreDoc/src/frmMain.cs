@@ -2093,8 +2093,9 @@ namespace DorreTor.eDoc
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				Errors.Handle(this, Strings.UnexpectedError_Title, ex);
 			}
 			finally
 			{
