@@ -2198,7 +2198,7 @@ namespace DorreTor.eDoc
                 string msg = string.Format(Strings.DeleteFiles_AreYouSure, lvi.Text);
                 if (DialogResult.No ==
                     MessageBox.Show(this, msg, Strings.DeleteFile_Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
-                    return;
+                    break;
 
 	            try
 	            {
