@@ -1384,6 +1384,8 @@ namespace DorreTor.eDoc
 				m_DocumentFilename = (string)fileName;
 				m_Loading = true;
 				this.UseWaitCursor = true;
+				if (Globals.EDocument != null)
+					Globals.EDocument.Close();
 				Globals.EDocument = new EDocument(new OpenXMLStorageProvider());
 				Globals.EDocument.ResolveTemplate += new EventHandler<ResolveTemplateEventArgs>(ResolveTemplate);
 				Globals.EDocument.Open(m_DocumentFilename);
