@@ -1294,7 +1294,7 @@ namespace DorreTor.eDoc
 			try
 			{
 				string newName = (string) objNewName;
-				this.UseWaitCursor = true;
+				InvokeVoid(delegate { this.UseWaitCursor = true; });
 				Globals.EDocument.Save(newName);
 				m_DocumentFilename = newName;
 				InvokeVoid(DocSaved);
@@ -1311,7 +1311,7 @@ namespace DorreTor.eDoc
 			finally
 			{
 				InvokeVoid(HideProgress);
-				this.UseWaitCursor = false;
+				InvokeVoid(delegate { this.UseWaitCursor = false; });
 				InvokeVoid(EnableButtons);
 			}
 		}
