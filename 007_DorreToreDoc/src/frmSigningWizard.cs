@@ -464,7 +464,7 @@ namespace DorreTor.eDoc
                 Util.SafelyShowControl(btnDetailsOrInterrupt, false);
             }
             SafelyUpdateLabel(lblStatus, result.Status, msg, result.Localize());
-            this.UseWaitCursor = false;
+            this.Invoke(new MethodInvoker(delegate { this.UseWaitCursor = false; }));
         }
 
         void OnActionStart(object sender, EDocEventArgs e)
@@ -577,8 +577,11 @@ namespace DorreTor.eDoc
             finally
             {
                 Util.SafelyEnableControl(btnNext, true);
-                this.AcceptButton = btnNext;
-                this.UseWaitCursor = false;
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    this.AcceptButton = btnNext;
+                    this.UseWaitCursor = false;
+                }));
                 // Removing a new delegate instance works because delegates compare equal by target
                 // and method.
                 Globals.EDocument.CheckStarted -=

@@ -108,6 +108,23 @@ namespace DorreTor.eDoc.Tests
             Assert.Equal(level != SignatureLevel.Basic, doc.Signatures[0].TimeStamp != null);
         }
 
+        [Fact]
+        public void WizardSigningTouchesTheFormOnlyFromItsThread()
+        {
+            // Mono then throws, as Windows does under a debugger, when another thread uses a control's handle.
+            bool check = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Ui.Run(() => WizardSignsWithStoreCertificates(SignatureLevel.Basic, 2));
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = check;
+            }
+            Assert.Empty(Ui.Dialogs);
+        }
+
         [Theory]
         [InlineData(true, true, true, "rbBasic")]
         [InlineData(false, true, true, "rbTimestamped")]
