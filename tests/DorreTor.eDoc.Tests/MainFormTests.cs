@@ -61,6 +61,7 @@ namespace DorreTor.eDoc.Tests
             Ui.Run(() =>
             {
                 Splash.Start();
+                Ui.Pump(300);
                 wait = (Thread)typeof(Splash).GetField("m_Thread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 Splash splash = Application.OpenForms.OfType<Splash>().Single();
                 splash.Call("Splash_Click", splash, EventArgs.Empty);
