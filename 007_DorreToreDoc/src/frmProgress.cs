@@ -57,6 +57,10 @@ namespace DorreTor.eDoc
             if (Globals.Main != null)
                 Globals.Main.ProgressChanged += new EventHandler<ProgressEventArgs>(ProgressChanged);
 
+            // The handle exists before the thread starts, so its reports see InvokeRequired and
+            // reach the controls through Invoke.
+            CreateHandle();
+
             // start thread. If is this not started, this dialog will be closed immediatelly
             if (threadParam != null)
                 progressThread.Start(threadParam);
