@@ -62,8 +62,8 @@ public class FullColumnListView : ListView
     }
 
     /// <summary>
-    /// Only WM_WINDOWPOSCHANGING is handled here, and it is not passed on to the base, so the
-    /// default handling of that message is skipped entirely.
+    /// Only WM_WINDOWPOSCHANGING is handled here; it is then passed on to the base like every
+    /// other message.
     /// </summary>
     protected override void WndProc (ref Message m)
     {
@@ -92,6 +92,7 @@ public class FullColumnListView : ListView
                     AdjustColumns(w.cx -  (this.Bounds.Width - this.ClientSize.Width), false);
                 }
             }
+            base.WndProc (ref m);
         }
         else
         {
