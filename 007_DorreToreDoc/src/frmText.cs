@@ -48,7 +48,8 @@ namespace DorreTor.eDoc
         {
             string path = e.LinkText;
 
-            if (!path.StartsWith("http://") && !path.StartsWith("https://"))
+            // A link with no scheme (www.example.org) gets http://; mailto: and ftp:// links stay.
+            if (!path.Contains(":"))
                 path = "http://" + path;
 
             Shell sh = new Shell();
