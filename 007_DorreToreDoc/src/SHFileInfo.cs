@@ -44,8 +44,10 @@ namespace DorreTor.eDoc
 
                 nint len = SHGetFileInfo(sFileExt, 0, ref fileInfo, (uint)Marshal.SizeOf(fileInfo), attr);
                 // If the lookup fails, hIcon stays zero, Icon.FromHandle throws, and the method
-                // returns null.
-                return Icon.FromHandle(fileInfo.hIcon);
+                // returns null. The icon is copied, so the shell's handle can be destroyed.
+                Icon icon = (Icon)Icon.FromHandle(fileInfo.hIcon).Clone();
+                DestroyIcon(fileInfo.hIcon);
+                return icon;
             }
             catch (Exception)
             {
@@ -55,6 +57,9 @@ namespace DorreTor.eDoc
 
         [DllImport("shell32.dll", EntryPoint = "SHGetFileInfo")]
         private static extern nint SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(nint hIcon);
 
         private struct SHFILEINFO
         {
