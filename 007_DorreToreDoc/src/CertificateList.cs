@@ -226,10 +226,13 @@ namespace DorreTor.eDoc
             }
             finally
             {
+                // Cleared under RefreshList's lock before the button is enabled again, so a refresh
+                // clicked at once starts a new fill.
+                lock (this)
+                    this.m_FillThread = null;
                 // FillComplete re-enables the button, updates the warning and raises
                 // RefreshFinished on the UI thread. Invoke waits until it has finished.
                 this.FillComplete();
-                this.m_FillThread = null;
             }
         }
         // Gets certain certificate headerName. These values are positioned inside stringToSplit.
