@@ -313,11 +313,11 @@ namespace DorreTor.eDoc
         }
 
         /// <summary>
-        /// ListView.Clear removes the columns as well as the items.
+        /// Removes the items; the columns stay for the next fill.
         /// </summary>
         public void ClearList()
         {
-            lvCerts.Clear();
+            lvCerts.Items.Clear();
         }
 
         private void lvCerts_SelectedIndexChanged(object sender, EventArgs e)
