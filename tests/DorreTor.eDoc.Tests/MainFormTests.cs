@@ -257,7 +257,7 @@ namespace DorreTor.eDoc.Tests
                 list.Call("RaiseBeginEdit", Property(form, "Contract number"));
                 Control editor = list.ActiveControl;
                 Assert.True(editor.Focused);
-                // Windows moves the focus off an editor that hides; Mono keeps it there, so the test moves it.
+                // on Windows the focus leaves an editor that hides; Mono keeps it there, so it is moved here
                 editor.VisibleChanged += (s, e) => { if (!editor.Visible) list.Focus(); };
                 editor.Text = "C-3";
                 list.Call("Control_KeyUp", editor, new KeyEventArgs(Keys.Return));

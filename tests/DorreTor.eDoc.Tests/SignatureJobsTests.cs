@@ -111,7 +111,8 @@ namespace DorreTor.eDoc.Tests
         [Fact]
         public void WizardSigningTouchesTheFormOnlyFromItsThread()
         {
-            // Mono then throws, as Windows does under a debugger, when another thread uses a control's handle.
+            // Mono then throws, as Windows does under a debugger, when another thread uses a
+            // control's handle.
             bool check = Control.CheckForIllegalCrossThreadCalls;
             Control.CheckForIllegalCrossThreadCalls = true;
             try
