@@ -796,7 +796,7 @@ namespace eSigner
         {
             try
             {
-                string filePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "zmwgp.cer");
+                string filePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zmwgp.cer");
                 System.IO.File.WriteAllText(filePath, gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["cert"].Value.ToString());
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
                 p.StartInfo.FileName = filePath;
