@@ -141,6 +141,8 @@ namespace OnlineSignerLocal.Host.Tests
             try
             {
                 Environment.CurrentDirectory = work;
+                // the question's form would leave Mono's timer thread with a Windows Forms context, which stalls later requests on it
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 VersionManager.Check();
                 // Yes to the new version's question; no updater lies beside the program
                 for (var i = 0; i < 100 && !error.ToString().Contains("Win32Exception"); i++)
@@ -154,6 +156,7 @@ namespace OnlineSignerLocal.Host.Tests
             {
                 Console.SetError(console);
                 Environment.CurrentDirectory = directory;
+                WindowsFormsSynchronizationContext.AutoInstall = true;
                 Directory.Delete(work, true);
             }
 
