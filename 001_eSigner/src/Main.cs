@@ -800,8 +800,7 @@ namespace eSigner
                 System.IO.File.WriteAllText(filePath, gSignatures.Rows[gSignatures.CurrentRow.Index].Cells["cert"].Value.ToString());
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
                 p.StartInfo.FileName = filePath;
-                if (Environment.OSVersion.Platform == PlatformID.Unix) // Mono's shell execute opens no document; the desktop's opener does
-                    p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + filePath + "\"") { UseShellExecute = false };
+                UseDesktopOpener(p);
                 p.Start();
             }
             catch(Exception)
@@ -1063,9 +1062,15 @@ namespace eSigner
             string path = "eSigner_AZ.chm";
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = path;
-            if (Environment.OSVersion.Platform == PlatformID.Unix) // Mono's shell execute opens no document; the desktop's opener does
-                p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false };
+            UseDesktopOpener(p);
             p.Start();
+        }
+
+        // Mono's shell execute opens no document; the desktop's opener does
+        private static void UseDesktopOpener(System.Diagnostics.Process p)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + p.StartInfo.FileName + "\"") { UseShellExecute = false };
         }
 
         private void gDocument_DragEnter(object sender, DragEventArgs e)

@@ -141,7 +141,8 @@ namespace OnlineSignerLocal.Host.Tests
             try
             {
                 Environment.CurrentDirectory = work;
-                // the question's form would leave Mono's timer thread with a Windows Forms context, which stalls later requests on it
+                // the question's form would leave Mono's timer thread with a Windows Forms context,
+                // which stalls later requests on that thread
                 WindowsFormsSynchronizationContext.AutoInstall = false;
                 VersionManager.Check();
                 // Yes to the new version's question; no updater lies beside the program
