@@ -22,20 +22,20 @@ namespace OnlineImza.Core.Dtos
         internal static ValidationResult Validate(SignFilesServiceInput input)
         {
             if(input==null)
-                return ValidationResult.CreateErrorResult(2,"Input is null");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef,"Input is null");
             if (string.IsNullOrEmpty(input.AuthCertificateSerialNumber))
-                return ValidationResult.CreateErrorResult(2, "Missing Authentication Certificate Serial Number");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing Authentication Certificate Serial Number");
             if (string.IsNullOrEmpty(input.SignCertificateSerialNumber))
-                return ValidationResult.CreateErrorResult(2, "Missing Signing Certificate Serial Number");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing Signing Certificate Serial Number");
             // Either User or Password missing gives the same message, so the response does not say
             // which one.
             if (string.IsNullOrEmpty(input.User) || string.IsNullOrEmpty(input.Password))
-                return ValidationResult.CreateErrorResult(2, "Missing credentials");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing credentials");
             if (string.IsNullOrEmpty(input.RequestId))
-                return ValidationResult.CreateErrorResult(2, "Missing Unique requestId");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing Unique requestId");
             // Individual files are not checked here, unlike SignLocalFilesInput.
             if (input.Files == null || input.Files.Count == 0)
-                return ValidationResult.CreateErrorResult(2, "Missing files to sign");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing files to sign");
             return ValidationResult.CreateSuccessResult();
         }
     }

@@ -14,10 +14,10 @@ namespace OnlineImza.Core.Dtos
         internal static ValidationResult Validate(ValidateEdocFromUrlServiceInput input)
         {
             if(input==null)
-                return ValidationResult.CreateErrorResult(2,"Input is null");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef,"Input is null");
             // An empty string passes, since only null is rejected.
             if(input.FileID == null)
-                return ValidationResult.CreateErrorResult(2, "File Ids are empty.");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "File Ids are empty.");
             return ValidationResult.CreateSuccessResult();
         }
     }

@@ -12,7 +12,7 @@ namespace OnlineImza.Core.Dtos
         internal static ValidationResult Validate(VerifyEdocInput input)
         {
             if (input == null)
-                return ValidationResult.CreateErrorResult(2, "Input is null");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Input is null");
             return ValidationResult.CreateSuccessResult();
         }
     }

@@ -14,18 +14,18 @@ namespace OnlineImza.Core.Dtos
         internal static ValidationResult Validate(VerifyEdocServiceInput input)
         {
             if (input == null)
-                return ValidationResult.CreateErrorResult(2, "Input is null");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Input is null");
             if (string.IsNullOrEmpty(input.User) || string.IsNullOrEmpty(input.Password))
-                return ValidationResult.CreateErrorResult(2, "Missing credentials");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "Missing credentials");
             if (string.IsNullOrEmpty(input.RequestId))
-                return ValidationResult.CreateErrorResult(2, "requestId required");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "requestId required");
             // EndsWith uses culture-sensitive comparison and is case-sensitive, so "doc.EDOC" is
             // rejected.
             if (string.IsNullOrEmpty(input.FileName) || !input.FileName.EndsWith(".edoc"))
-                return ValidationResult.CreateErrorResult(2, "fileName required and must have .edoc extension");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "fileName required and must have .edoc extension");
             // A zero-length array passes; only null is rejected.
             if (input.FileBytes == null)
-                return ValidationResult.CreateErrorResult(2, "fileBytes required");
+                return ValidationResult.CreateErrorResult(ErrorCode.InvalidDataRef, "fileBytes required");
             return ValidationResult.CreateSuccessResult();
         }
     }
