@@ -13,7 +13,7 @@ namespace OnlineSignerLocal.Host.Helpers
 {
     public static class VersionManager
     {
-        private static readonly object _object = new object();
+        private static readonly object _lockObject = new object();
         private static readonly string ftpUrl = ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "FtpUrl");
         private static readonly string defaultVersion = ConfigHelper.Instance.GetAppSetting("HostConfiguration", "DefaultVersion");
         private static bool dontCheck = false;
@@ -38,7 +38,7 @@ namespace OnlineSignerLocal.Host.Helpers
 
         private static void Check(Object state)
         {
-            lock (_object)
+            lock (_lockObject)
             {
                 try
                 {
