@@ -59,11 +59,11 @@ namespace OnlineSignerLocal.Host.Helpers
 
                     string currentFile = Assembly.GetExecutingAssembly().Location;
 
-                    string configPath = Path.Combine(baseFolder, ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "VersionFileName"));
+                    string versionFilepath = Path.Combine(baseFolder, ConfigHelper.Instance.GetAppSetting("UpdaterConfiguration", "VersionFileName"));
 
-                    if (!File.Exists(configPath))
+                    if (!File.Exists(versionFilepath))
                     {
-                        using (FileStream fs = new FileStream(configPath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                        using (FileStream fs = new FileStream(versionFilepath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
                         {
                             using (StreamWriter sw = new StreamWriter(fs))
                             {
@@ -72,7 +72,7 @@ namespace OnlineSignerLocal.Host.Helpers
                         }
                     }
 
-                    string currentVersion = File.ReadAllText(configPath);
+                    string currentVersion = File.ReadAllText(versionFilepath);
 
                     if (version != currentVersion)
                     {
