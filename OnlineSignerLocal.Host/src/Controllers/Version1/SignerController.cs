@@ -166,8 +166,8 @@ namespace OnlineSignerLocal.Host.Controllers.Version1
         [HttpGet]
         public IHttpActionResult GetSupportedFormats(string serialNumber)
         {
-            // The serial number comes from the query string and may be null or empty; it is passed
-            // on unchecked.
+            // The serial number comes from the query string; an empty one is answered by
+            // ValidationFilter before this runs, any other is passed on unchecked.
             var input = new SignFormatsInput { SerialNumber = serialNumber };
 
             LogicResult<SignFormatsOutput> output = _signerService.GetSupportedFormats(input);
