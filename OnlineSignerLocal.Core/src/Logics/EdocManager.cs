@@ -86,7 +86,7 @@ namespace OnlineSignerLocal.Core.Logics
 
             // The verification XML is converted to JSON and back into a DTO so its element layout
             // maps onto the DTO properties.
-            return JsonConvert.DeserializeObject<EdocVerificationRootDto>(JsonConvert.SerializeXNode(XDocument.Parse(xml).Element("eDocVerification"))).EdocVerification;
+            return JsonConvert.DeserializeObject<EdocVerificationRootDto>(JsonConvert.SerializeXNode(XDocument.Parse(xml).Element(EDOC_VERIFICATION_ELEMENT))).EdocVerification;
         }
 
         public List<FileDetailDto> GetFiles(byte[] bytes)
