@@ -31,7 +31,7 @@ namespace OnlineSignerLocal.Core.Logics
             {
                 // Each configured name must parse as a SignFormats value, otherwise Enum.Parse
                 // throws and no list is returned.
-                _ = (SignFormats)Enum.Parse(typeof(SignFormats), item);
+                _ = Enum.Parse(typeof(SignFormats), item);
             }
 
             return supportedFormats?.ToList() ?? new List<string>();
