@@ -61,7 +61,7 @@ namespace OnlineSignerLocal.Core.Logics
 
             string timestampUrl;
 
-            // No provider name means no timestamp, which later selects the BES level instead of T.
+            // No provider name means no timestamp, which later selects the Basic level instead of Timestamped.
             if (input.TsaClientName == null)
             {
                 timestampUrl = null;
