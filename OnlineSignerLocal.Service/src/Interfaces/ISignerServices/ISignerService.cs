@@ -19,6 +19,6 @@ namespace OnlineSignerLocal.Service.Interfaces.ISignerServices
         /// <summary>
         /// Only this member is guarded by the busy flag and may return an "in progress" error.
         /// </summary>
-        LogicResult<ReadCertificatesFromStoreOutput> ReadCertificatesFromStore(ISigner edocSigner = null);
+        LogicResult<ReadCertificatesFromStoreOutput> ReadCertificatesFromStore(ISigner signer = null);
     }
 }
