@@ -26,8 +26,7 @@ namespace eSigner
             Asn1InputStream aIn = new Asn1InputStream(ms);
 
             X509CertificateStructure cert = X509CertificateStructure.GetInstance(aIn.ReadObject());
-            X509Certificate cc = new X509Certificate(cert);
-            return cc;
+            return new X509Certificate(cert);
         }
 
         /// <summary>
@@ -35,26 +34,24 @@ namespace eSigner
         /// stops the scan and keeps whatever was fetched before it. A certificate without the
         /// extension gives null.
         /// </summary>
-        public static X509Crl GetCRLFromCertificate(X509Certificate x5)
+        public static X509Crl GetCRLFromCertificate(X509Certificate cert)
         {
             X509Crl crl = null;
 
             try
             {
-                Asn1OctetString asn1Crl = x5.GetExtensionValue(X509Extensions.CrlDistributionPoints);
-                string dssss = asn1Crl.ToString();
+                Asn1OctetString asn1Crl = cert.GetExtensionValue(X509Extensions.CrlDistributionPoints);
                 Asn1InputStream ins = new Asn1InputStream(asn1Crl.GetOctets());
 
-                Asn1Object a3 = ins.ReadObject();
-                Asn1Sequence a1 = (Asn1Sequence)a3;
+                Asn1Sequence distributionPoints = (Asn1Sequence)ins.ReadObject();
 
-                for (int i = 0; i < a1.Size; i++)
+                for (int i = 0; i < distributionPoints.Size; i++)
                 {
-                    Asn1Sequence a2 = (Asn1Sequence)a1.GetObjectAt(i);
+                    Asn1Sequence distributionPoint = (Asn1Sequence)distributionPoints.GetObjectAt(i);
 
-                    for (int j = 0; j < a2.Size; j++)
+                    for (int j = 0; j < distributionPoint.Size; j++)
                     {
-                        Asn1TaggedObject tagobj = (Asn1TaggedObject)a2.GetObjectAt(j);
+                        Asn1TaggedObject tagobj = (Asn1TaggedObject)distributionPoint.GetObjectAt(j);
                         // Tag 0 is the distributionPoint field. Its inner tag-0 fullName is read,
                         // and its first GeneralName is taken as a URI whose bytes are decoded as
                         // UTF-8.
@@ -62,17 +59,15 @@ namespace eSigner
                         {
                             Asn1Sequence asn1Sequence = Asn1Sequence.GetInstance((Asn1TaggedObject)tagobj.GetObject(), false);
                             DerTaggedObject t0 = (DerTaggedObject)asn1Sequence.GetObjectAt(0);
-                            Asn1OctetString ss = Asn1OctetString.GetInstance(t0, false);
+                            Asn1OctetString uri = Asn1OctetString.GetInstance(t0, false);
 
-                            byte[] ss1 = ss.GetOctets(); 
-                            string ddd = BitConverter.ToString(ss1);
-                            string ss2 = System.Text.Encoding.UTF8.GetString(ss1);
-                            System.Net.WebClient a4 = new System.Net.WebClient();
-                            byte[] a5 = a4.DownloadData(new Uri(ss2));
+                            byte[] uriBytes = uri.GetOctets(); 
+                            string url = System.Text.Encoding.UTF8.GetString(uriBytes);
+                            System.Net.WebClient webClient = new System.Net.WebClient();
+                            byte[] crlBytes = webClient.DownloadData(new Uri(url));
 
-                            X509CrlParser Target = new X509CrlParser();
-                            X509Crl lcrl2 = Target.ReadCrl(a5);
-                            crl = lcrl2;
+                            X509CrlParser parser = new X509CrlParser();
+                            crl = parser.ReadCrl(crlBytes);
                         }
                     }
                 }
@@ -154,7 +149,7 @@ namespace eSigner
              try
             {
                 X509Chain chain = new X509Chain();
-                bool cc = chain.Build(cer);
+                chain.Build(cer);
                 for (int i = 0; i <= chain.ChainElements.Count - 1; i++)
                 {
                     for (int j = 0; j <= chain.ChainElements.Count - 1; j++)
