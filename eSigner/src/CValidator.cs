@@ -180,13 +180,13 @@ namespace eSigner
         public static bool CehckCertificateForm(X509Certificate2 cer, int mode)
         {
             bool res= true;
-            System.Data.DataTable t1 = CheckCertificateCompletely(cer);
-            if (t1.Rows.Count > 0)
+            System.Data.DataTable problems = CheckCertificateCompletely(cer);
+            if (problems.Rows.Count > 0)
             {
-                ProtocolForm frm = new ProtocolForm(Program.main, t1, mode);
-                DialogResult cc = frm.ShowDialog();
+                ProtocolForm frm = new ProtocolForm(Program.main, problems, mode);
+                DialogResult answer = frm.ShowDialog();
                 frm.Dispose();
-                if (cc == DialogResult.Yes)
+                if (answer == DialogResult.Yes)
                 {
                     res = true;
                 }
@@ -205,26 +205,25 @@ namespace eSigner
         /// </summary>
         public static System.Data.DataTable CheckCertificateCompletely(X509Certificate2 cer)
         {
-            System.Data.DataTable t1 = new System.Data.DataTable();
-            t1.Columns.Add("Sertifikat",typeof(string));
-            t1.Columns.Add("Status",typeof(string));
+            System.Data.DataTable problems = new System.Data.DataTable();
+            problems.Columns.Add("Sertifikat",typeof(string));
+            problems.Columns.Add("Status",typeof(string));
 
-            string[,] pr = new string[2, 10];
-            string kc = CheckCertificateChain(cer);
-            if (kc != "")
+            string missingIssuer = CheckCertificateChain(cer);
+            if (missingIssuer != "")
             {
-                t1.Rows.Add(kc, "Sertifikat zəncirində xəta baş verdi");
+                problems.Rows.Add(missingIssuer, "Sertifikat zəncirində xəta baş verdi");
             }
             
             X509Chain chain = new X509Chain();
-            bool cc = chain.Build(cer);
+            chain.Build(cer);
 
             for (int j = 0; j <= chain.ChainElements.Count -1 ; j++)
             {
                 Org.BouncyCastle.X509.X509Certificate certBC = Cer_MS2BC(chain.ChainElements[j].Certificate);
                 if (!IsCertificateFresh(certBC))
                 {
-                    t1.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın istifadə müddəti bitmişdir");
+                    problems.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın istifadə müddəti bitmişdir");
                 }
                 // Only a CRL signed by the next chain element is used. Otherwise it is dropped so
                 // the OCSP branch below can take over.
@@ -241,27 +240,27 @@ namespace eSigner
                     {
                         if (!IsCRLFresh(crl))
                         {
-                            t1.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın GÇŞ-nin istifadə müddəti bitmişdir");
+                            problems.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın GÇŞ-nin istifadə müddəti bitmişdir");
                         }
                         if (IsCertificateRevoked(crl, certBC))
                         {
-                            t1.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın ləğv olunmuşdur");
+                            problems.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın ləğv olunmuşdur");
                         }
                     }
                     else if (OcspClient.GetAuthorityInformationAccessOcspUrl(certBC).Count > 0 && OcspClient.GetAuthorityInformationAccessOcspUrl(certBC)[0] != "")
                     {
                         if (OcspClient.GetCertificateStatus(certBC) != CertificateStatus.Good)
                         {
-                            t1.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın ləğv olunmuşdur");
+                            problems.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikatın ləğv olunmuşdur");
                         }
                     }
                     else
                     {
-                        t1.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikat üçün olan GÇŞ və ya OCSP tapılmadı");
+                        problems.Rows.Add(certBC.SubjectDN.ToString(), "Sertifikat üçün olan GÇŞ və ya OCSP tapılmadı");
                     }
                 }
             }
-            return t1;
+            return problems;
         }
     }
 }
