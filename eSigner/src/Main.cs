@@ -1273,8 +1273,8 @@ namespace eSigner
             WebClient wc = new WebClient();
             byte[] crl = wc.DownloadData(new Uri(path));
 
-            Org.BouncyCastle.X509.X509CrlParser pr = new Org.BouncyCastle.X509.X509CrlParser();
-            Org.BouncyCastle.X509.X509Crl pr2 = pr.ReadCrl(crl);
+            Org.BouncyCastle.X509.X509CrlParser parser = new Org.BouncyCastle.X509.X509CrlParser();
+            parser.ReadCrl(crl);
         }
 
         private void cmiErrorProtocol_Click(object sender, EventArgs e)
@@ -1699,7 +1699,7 @@ namespace eSigner
 
                 for (int i = 0; i < packageSigMgr.Signatures.Count; i++)
                 {
-                    VerifyResult sss = packageSigMgr.Signatures[i].Verify();
+                    packageSigMgr.Signatures[i].Verify();
                 }
                 VerifyResult result1 = packageSigMgr.VerifySignatures(true);
                 if(result1 != VerifyResult.Success)
@@ -1747,7 +1747,7 @@ namespace eSigner
 
                     for (int i = 0; i < packageSigMgr.Signatures.Count; i++)
                     {
-                        VerifyResult sss = packageSigMgr.Signatures[i].Verify();
+                        packageSigMgr.Signatures[i].Verify();
                     }
                     DisplaySignatures(packageSigMgr);
                 }
