@@ -681,10 +681,10 @@ namespace eSigner
             fn = fileName;
             if (System.IO.File.Exists(fn))
             {
-                string sexmp = ExtractPackageParts(fn);
-                if (sexmp != "")
+                string extractedFolder = ExtractPackageParts(fn);
+                if (extractedFolder != "")
                 {
-                    DisplayExtractedFiles(fileName, sexmp);
+                    DisplayExtractedFiles(fileName, extractedFolder);
                 }
 
                 if (gSignatures.Rows.Count == 0)
@@ -2227,14 +2227,14 @@ namespace eSigner
                 EncryptFile("Document\\sPackage.eimza", "Resources\\sPackage.enc", skey);              
                 RijndaelManaged myRijndael = new RijndaelManaged();
 
-                RSACryptoServiceProvider dbb12 = (RSACryptoServiceProvider)subj.PublicKey.Key;
+                RSACryptoServiceProvider publicKey = (RSACryptoServiceProvider)subj.PublicKey.Key;
                 RSACryptoServiceProvider rsa = (RSACryptoServiceProvider)subj.PrivateKey;
                 
                 byte[] key = System.Text.UTF8Encoding.UTF8.GetBytes(skey);
                 byte[] iv = System.Text.UTF8Encoding.UTF8.GetBytes("salam");
 
-                byte[] encKey =dbb12.Encrypt(myRijndael.Key, false);
-                byte[] enKey2 = dbb12.Encrypt(key, false);
+                byte[] encKey =publicKey.Encrypt(myRijndael.Key, false);
+                byte[] enKey2 = publicKey.Encrypt(key, false);
                 SaveKeyToFile(enKey2);
                 CreateEcryptionPackage();
             }
