@@ -2128,18 +2128,18 @@ namespace eSigner
 
                 ICryptoTransform ict = RMCrypto.CreateEncryptor();
 
-                FileStream outputFileS = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
+                FileStream inputFileS = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
 
-                byte[] inputFileB = new byte[(int)outputFileS.Length];
+                byte[] inputFileB = new byte[(int)inputFileS.Length];
 
-                outputFileS.Read(inputFileB, 0, (int)outputFileS.Length);
+                inputFileS.Read(inputFileB, 0, (int)inputFileS.Length);
 
 
                 FileStream outStream = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
 
                 CryptoStream encFile = new CryptoStream(outStream, ict, CryptoStreamMode.Write);
 
-                encFile.Write(inputFileB, 0, (int)outputFileS.Length);
+                encFile.Write(inputFileB, 0, (int)inputFileS.Length);
 
                 encFile.FlushFinalBlock();
 
@@ -2147,7 +2147,7 @@ namespace eSigner
 
                 encFile.Close();
 
-                outputFileS.Close();
+                inputFileS.Close();
 
                 outStream.Close();
 
