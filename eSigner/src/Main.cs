@@ -299,10 +299,9 @@ namespace eSigner
             DialogResult result = dialog.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {                
-                for (int count = 0; count < dialog.FileNames.Count<string>(); count++)
+                for (int i = 0; i < dialog.FileNames.Count<string>(); i++)
                 {
-                    AddFile((string)dialog.FileNames[count]);
-                    continue;
+                    AddFile(dialog.FileNames[i]);
                 }
             }
         }
@@ -2070,7 +2069,7 @@ namespace eSigner
             foreach (char c in asciiString)
             {
                 int tmp = c;
-                hex += String.Format("{0:x2}", (uint)System.Convert.ToUInt32(tmp.ToString()));
+                hex += String.Format("{0:x2}", System.Convert.ToUInt32(tmp.ToString()));
             }
             return hex;
         }
