@@ -334,7 +334,7 @@ namespace eSigner
             this.miHelp.ShortcutKeys = System.Windows.Forms.Keys.F1;
             this.miHelp.Size = new System.Drawing.Size(130, 22);
             this.miHelp.Text = "Kömək";
-            this.miHelp.Click += new System.EventHandler(this.sssToolStripMenuItem_Click);
+            this.miHelp.Click += new System.EventHandler(this.miHelp_Click);
             // 
             // miAbout
             // 

@@ -1056,7 +1056,7 @@ namespace eSigner
             OpenDocumentWithDialog();
         }
 
-        private void sssToolStripMenuItem_Click(object sender, EventArgs e)
+        private void miHelp_Click(object sender, EventArgs e)
         {
             string path = "eSigner_AZ.chm";
             System.Diagnostics.Process p = new System.Diagnostics.Process();
