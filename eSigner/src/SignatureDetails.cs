@@ -74,7 +74,7 @@ namespace eSigner
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "Sertifikasiya mərkəzi", document.Signatures[signatureIndex].SigningCertificate.Issuer });
             dt.Rows.Add(new Object[] { GetImageByStatus(ActionStatus.Success), "İmzalama tarixi", document.Signatures[signatureIndex].SigningTime.ToString() });
 
-            // The time stamp row is shown for every level except XES_Basic; when no time stamp is
+            // The time stamp row is shown for every level except Basic; when no time stamp is
             // present the row still appears with the "none" text and the success icon.
             if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
             {
@@ -102,7 +102,7 @@ namespace eSigner
                         dt.Rows.Add(new Object[] { GetImageByStatus(document.Signatures[signatureIndex].VerificationReport.Details[i].Status), "Sertifikatın yoxlanılması", GetActionDetailsMessage(document.Signatures[signatureIndex].VerificationReport.Details[i]) });
                         break;
                     case EDocActions.SignatureTimeValueChecking:
-                        // The time value check row is hidden for XES_Basic signatures, matching
+                        // The time value check row is hidden for Basic signatures, matching
                         // the time stamp row above.
                         if (document.Signatures[signatureIndex].SigOptions.Level != SignatureLevel.Basic)
                         {
@@ -162,7 +162,7 @@ namespace eSigner
         }
 
         /// <summary>
-        /// Index 0 is the success icon and index 1 is used for both Warning and Error, so images 2
+        /// Index 0 is the success icon and index 1 is used for both Warning and Fail, so images 2
         /// and 3 in the list are never shown here. Any other status gives null, which the grid
         /// shows blank.
         /// </summary>
@@ -189,7 +189,7 @@ namespace eSigner
         } 
 
         /// <summary>
-        /// Warning and Error share the same text; any other status gives an empty string.
+        /// Warning and Fail share the same text; any other status gives an empty string.
         /// </summary>
         public static string GetDocStatusText(ActionStatus status)
         {
@@ -212,7 +212,7 @@ namespace eSigner
         }
 
         /// <summary>
-        /// Warning and Error share the same text; any other status gives an empty string.
+        /// Warning and Fail share the same text; any other status gives an empty string.
         /// </summary>
         public static string GetSignatureStatusText(ActionStatus status)
         {
@@ -235,7 +235,7 @@ namespace eSigner
         }
 
         /// <summary>
-        /// Warning and Error share the failure text; any other status gives an empty string.
+        /// Warning and Fail share the failure text; any other status gives an empty string.
         /// </summary>
         public static string GetStatusText(ActionStatus status)
         {
