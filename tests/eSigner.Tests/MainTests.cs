@@ -22,7 +22,7 @@ namespace eSigner.Tests
             Ui.Call(main, "gDocument_DragDrop", null, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy));
 
         [Fact]
-        public void E1_E3_StartedWithAnEimza_ListsItsFilesUnzipped() => Ui.Run(work =>
+        public void StartedWithAnEimza_ListsItsFilesUnzipped() => Ui.Run(work =>
         {
             using (Main main = Ui.Show(Ui.Eimza(work, "a.txt", "my notes.txt", "Ərizə.txt")))
             {
@@ -32,7 +32,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E2_DroppedFilesAreListed_AndADeletedOneLeaves() => Ui.Run(work =>
+        public void DroppedFilesAreListed_AndADeletedOneLeaves() => Ui.Run(work =>
         {
             string a = Path.Combine(work, "a.txt"), b = Path.Combine(work, "b.txt");
             File.WriteAllText(a, "a");
@@ -48,7 +48,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E4_MenuSave_WritesAnEimzaThatReopens() => Ui.Run(work =>
+        public void MenuSave_WritesAnEimzaThatReopens() => Ui.Run(work =>
         {
             string a = Path.Combine(work, "a.txt"), b = Path.Combine(work, "b.txt"), target = Path.Combine(work, "saved.eimza");
             File.WriteAllText(a, "a");
@@ -69,7 +69,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E4_AnOpenedEimzaEdited_SavesTheListAsItNowStands() => Ui.Run(work =>
+        public void AnOpenedEimzaEdited_SavesTheListAsItNowStands() => Ui.Run(work =>
         {
             string gamma = Path.Combine(work, "gamma.csv"), target = Path.Combine(work, "unsigned2.eimza");
             File.WriteAllText(gamma, "content of gamma.csv");
@@ -90,7 +90,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E5_Export_CopiesTheSelectedFileOnly() => Ui.Run(work =>
+        public void Export_CopiesTheSelectedFileOnly() => Ui.Run(work =>
         {
             string target = Directory.CreateDirectory(Path.Combine(work, "export")).FullName;
             using (Main main = Ui.Show(Ui.Eimza(work, "a.txt", "b.txt")))

@@ -60,7 +60,7 @@ namespace eSigner.Tests
         }
 
         [Fact]
-        public void E6_SignEdoc_SignsWithTheSettingsCertificate_AndRefusesItASecondTime() => Ui.Run(work =>
+        public void SignEdoc_SignsWithTheSettingsCertificate_AndRefusesItASecondTime() => Ui.Run(work =>
         {
             using (Main main = WithFile(work))
             using (Answers answers = new Answers(null))
@@ -75,7 +75,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E6_CertificateFormForSigning_PairsTheAuthenticationCertificate() => Ui.Run(work =>
+        public void CertificateFormForSigning_PairsTheAuthenticationCertificate() => Ui.Run(work =>
         {
             using (CertificateForm form = new CertificateForm(1))
             {
@@ -92,7 +92,7 @@ namespace eSigner.Tests
         [Theory]
         [InlineData(false, "Yararlı")]
         [InlineData(true, "Yararsız")]
-        public void E7_OpenedEimza_ShowsItsVerifiedSignature_AndTheDetailsSteps(bool changed, string status) => Ui.Run(work =>
+        public void OpenedEimza_ShowsItsVerifiedSignature_AndTheDetailsSteps(bool changed, string status) => Ui.Run(work =>
         {
             string path = Path.Combine(work, "signed.eimza");
             using (EDocument doc = new EDocument(new OpenXMLStorageProvider()))
@@ -117,7 +117,7 @@ namespace eSigner.Tests
         });
 
         [Fact]
-        public void E9_E10_EncryptedPackage_OpensDecryptedWithTheIdentitysKey() => Ui.Run(work =>
+        public void EncryptedPackage_OpensDecryptedWithTheIdentitysKey() => Ui.Run(work =>
         {
             string gizli = Path.Combine(work, "doc.gizli");
             using (Main main = Ui.Show())
