@@ -1,6 +1,5 @@
 using System.Resources;
 using Application = System.Windows.Forms.Application;
-using FormStartupPosition = System.Windows.Forms.FormStartPosition;
 
 namespace DorreTor.eDoc
 {
