@@ -24,25 +24,24 @@ internal static class Program
         Application.SetCompatibleTextRenderingDefault(false);
 
         // Optional return file
-        string v = "";  
+        string fileName = "";  
 
         // First argument is the doc file
         if (args.Length != 0)
         {
-            v = args[0];
+            fileName = args[0];
         }
 
         // A click-once activation URI overrides the command-line argument, but only when it is a
         // file URI.
-        ActivationArguments appDomain = AppDomain.CurrentDomain.SetupInformation.ActivationArguments;
-        ActivationArguments ad = appDomain;
-        if ((appDomain != null) && (ad.ActivationData != null) && (ad.ActivationData.Length != 0))
+        ActivationArguments activationArgs = AppDomain.CurrentDomain.SetupInformation.ActivationArguments;
+        if ((activationArgs != null) && (activationArgs.ActivationData != null) && (activationArgs.ActivationData.Length != 0))
         {
             // Document passed through activation data
-            Uri uri = new Uri(ad.ActivationData[0]);
+            Uri uri = new Uri(activationArgs.ActivationData[0]);
             if (uri.IsFile)
             {
-                v = uri.LocalPath;
+                fileName = uri.LocalPath;
             }
         }
 
@@ -65,7 +64,7 @@ internal static class Program
         }
         try
         {
-            if (startupOK) Application.Run(new frmMain(v));
+            if (startupOK) Application.Run(new frmMain(fileName));
         }
         catch (Exception ex)
         {
