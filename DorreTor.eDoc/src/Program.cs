@@ -87,13 +87,13 @@ internal static class Program
 
         RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\.edoc"); //progIDKey
 
-        RegistryKey key1 = Registry.CurrentUser.CreateSubKey("Software\\Classes\\Applications\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe");
+        RegistryKey applicationKey = Registry.CurrentUser.CreateSubKey("Software\\Classes\\Applications\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe");
 
-        RegistryKey key2 = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.edoc");
+        RegistryKey fileExtsKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.edoc");
 
         key?.Close();
-        key1.Close();
-        key2.Close();
+        applicationKey.Close();
+        fileExtsKey.Close();
     }
 }
 }
