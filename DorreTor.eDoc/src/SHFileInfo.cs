@@ -42,7 +42,7 @@ namespace DorreTor.eDoc
                     attr = SHGFI_ICON | SHGFI_USEFILEATTRIBUTES | SHGFI_LARGEICON;
                 }
 
-                nint len = SHGetFileInfo(sFileExt, 0, ref fileInfo, (uint)Marshal.SizeOf(fileInfo), attr);
+                SHGetFileInfo(sFileExt, 0, ref fileInfo, (uint)Marshal.SizeOf(fileInfo), attr);
                 // If the lookup fails, hIcon stays zero, Icon.FromHandle throws, and the method
                 // returns null. The icon is copied, so the shell's handle can be destroyed.
                 Icon icon = (Icon)Icon.FromHandle(fileInfo.hIcon).Clone();
