@@ -98,9 +98,8 @@ namespace DorreTor.eDoc
         private void ShowValue(LocalizedAttribute attribute, Label label, RichTextBox textBox)
         {
             textBox.Clear();
-            // The cast to object forces a reference null check. For a null attribute, the box is
-            // already cleared and the label keeps its designer text.
-            if ((object)attribute != null)
+            // For a null attribute, the box is already cleared and the label keeps its designer text.
+            if (attribute != null)
             {
                 label.Text = attribute.Name + ":";
                 textBox.Text = attribute.Value;
