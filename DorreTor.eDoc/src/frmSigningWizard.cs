@@ -60,13 +60,13 @@ namespace DorreTor.eDoc
             {
                 // Compares references so that re-checking the same type keeps the values already
                 // entered.
-                if ((object)m_SignatureType == (object)value)
+                if (m_SignatureType == value)
                     return;
                 m_SignatureType = value;
                 // Enables all three levels first. The simple signature keeps them all, and a
                 // custom type then narrows them.
                 rbBasic.Enabled = rbTimestamped.Enabled = rbVerified.Enabled = true;
-                if ((object)value == (object)m_SimpleSignature)
+                if (value == m_SimpleSignature)
                 {
                     // The simple signature has no properties, so Sign receives null properties.
                     m_SignatureProperties = null;
