@@ -303,7 +303,7 @@ namespace DorreTor.eDoc
                 rbLevel[sigLevel].Checked = true;
                 // Needed when the saved level is Basic. rbBasic is already checked by default, so
                 // no CheckedChanged event fires to set this flag.
-                skipPage[PAGE_TIMESTAMP] = sigLevel==0;
+                skipPage[PAGE_TIMESTAMP] = sigLevel == (int)SignatureLevel.Basic;
             }
             catch { }
             MoveSelectionFromDisabledButton();
