@@ -1396,7 +1396,6 @@ namespace DorreTor.eDoc
 			{
 				Splash.MustHide();
 				Globals.EDocument = null;
-				string msg = ex.Message;
 				Errors.Handle(this, Strings.Error_Open, ex);
 				InvokeVoid(ClearAll);
 			}
