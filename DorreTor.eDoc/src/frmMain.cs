@@ -2354,8 +2354,7 @@ namespace DorreTor.eDoc
 					}
 					Globals.EDocument.SetMetadataValue(prop.name, args.Value);
 					
-                    TemplateProperty curProp = (TemplateProperty)args.EditItem.Tag;
-                    if (curProp.IsValid(args.Value))
+                    if (prop.IsValid(args.Value))
                     {
                         args.EditItem.ForeColor = Color.Black;
                     }
