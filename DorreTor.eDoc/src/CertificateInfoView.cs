@@ -67,20 +67,20 @@ namespace DorreTor.Certificates.CertificateInfoView
         public LocalizedCertificate ApplyLocalization()
         {
             X509Certificate2 c = m_Certificate;
-            LocalizedCertificate l = new LocalizedCertificate();
-            l.Purposes = new LocalizedAttribute("This certificate is intended for the following purpose(s)", GetPurposes(), false);
-            l.SubjectName = Attr("Issued to", c.GetNameInfo(X509NameType.SimpleName, false));
-            l.IssuerName = Attr("Issued by", c.GetNameInfo(X509NameType.SimpleName, true));
-            l.ValidFrom = Attr("Valid from", c.NotBefore.ToString());
-            l.ValidTo = Attr("Valid to", c.NotAfter.ToString());
+            LocalizedCertificate localized = new LocalizedCertificate();
+            localized.Purposes = new LocalizedAttribute("This certificate is intended for the following purpose(s)", GetPurposes(), false);
+            localized.SubjectName = Attr("Issued to", c.GetNameInfo(X509NameType.SimpleName, false));
+            localized.IssuerName = Attr("Issued by", c.GetNameInfo(X509NameType.SimpleName, true));
+            localized.ValidFrom = Attr("Valid from", c.NotBefore.ToString());
+            localized.ValidTo = Attr("Valid to", c.NotAfter.ToString());
 
             List<LocalizedAttribute> all = new List<LocalizedAttribute>();
             all.Add(Attr("Version", "V" + c.Version));
             all.Add(Attr("Serial number", c.SerialNumber));
             all.Add(Attr("Signature algorithm", c.SignatureAlgorithm.FriendlyName ?? c.SignatureAlgorithm.Value));
             all.Add(new LocalizedAttribute("Issuer", SplitName(c.IssuerName), false));
-            all.Add(l.ValidFrom);
-            all.Add(l.ValidTo);
+            all.Add(localized.ValidFrom);
+            all.Add(localized.ValidTo);
             all.Add(new LocalizedAttribute("Subject", SplitName(c.SubjectName), false));
             all.Add(Attr("Public key", c.PublicKey.Oid.FriendlyName + " (" + c.PublicKey.Key.KeySize + " Bits)"));
             foreach (X509Extension ext in c.Extensions)
@@ -90,8 +90,8 @@ namespace DorreTor.Certificates.CertificateInfoView
                 all.Add(new LocalizedAttribute(name, values, ext.Critical));
             }
             all.Add(Attr("Thumbprint", c.Thumbprint));
-            l.AllAttributes = all;
-            return l;
+            localized.AllAttributes = all;
+            return localized;
         }
 
         static LocalizedAttribute Attr(string name, string value)

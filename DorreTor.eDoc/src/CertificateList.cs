@@ -83,9 +83,9 @@ namespace DorreTor.eDoc
             {
                 StringBuilder role = new StringBuilder();
                 CertificateInfoView cw = new CertificateInfoView(cert);
-                LocalizedCertificate l = cw.ApplyLocalization();
+                LocalizedCertificate localized = cw.ApplyLocalization();
                 string separator = ", ";
-                foreach (string EKU in l.Purposes.AllValues)
+                foreach (string EKU in localized.Purposes.AllValues)
                 {
                     role.Append(separator);
                     role.Append(EKU);
