@@ -33,11 +33,11 @@ namespace DorreTor.eDoc.Tests
         }
     }
 
-    public class SignatureJobsTests : IClassFixture<SignatureFixture>
+    public class SignatureTests : IClassFixture<SignatureFixture>
     {
         private readonly SignatureFixture m_Pki;
 
-        public SignatureJobsTests(SignatureFixture pki)
+        public SignatureTests(SignatureFixture pki)
         {
             m_Pki = pki;
         }
